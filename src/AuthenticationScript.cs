@@ -1,0 +1,373 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using PlayFab;
+using PlayFab.ClientModels;
+using Tapdaq;
+
+public class AuthenticationScript : MonoBehaviour
+{
+    private string getPlayfabId;
+    public GameObject Please_Wait_Page;
+    public GameObject Loading_Page;
+    public GameObject Update_Now_Page;
+    public GameObject Login_Page;
+    public GameObject Login_Warning_Image;
+    public GameObject Login_Email_And_Password_Incorrect_Page;
+    public Text loginWarningText;
+    public InputField LoginEmailInputField;
+    public InputField LoginPasswordInputField;
+    public Button Login_Button;
+    public GameObject Register_Page;
+    public GameObject Register_Warning_Image;
+    public GameObject Register_User_Already_Exists_Page;
+    public Text registerWarningText;
+    public InputField RegisterNameInputField;
+    public InputField RegisterEmailInputField;
+    public InputField RegisterPasswordInputField;
+    public InputField RegisterConformPasswordInputField;
+    public Button Register_Button;
+    public string DiceRollAppPackageId;
+    private string loginEmail;
+    private string loginPassword;
+    private string RegisterName;
+    private string RegisterEmail;
+    private string RegisterPassword;
+
+
+    //  UPDATE NOW PART
+    public void UpdateButton()
+    {
+        AndroidNativeFunctions.OpenGooglePlay(DiceRollAppPackageId);
+    }
+
+    private void Start()
+    {
+        Update_Now_Page.SetActive(true);
+
+        AdManager.Init();
+        AdManager.HideBanner();
+
+        // LOGIN PART
+
+        Login_Page.SetActive(true);
+        Register_Page.SetActive(false);
+        RegisterConformPasswordInputField.interactable = false;
+        Please_Wait_Page.SetActive(false);
+        Login_Email_And_Password_Incorrect_Page.SetActive(false);
+        Register_User_Already_Exists_Page.SetActive(false);
+        StartCoroutine(CheckingCondition());
+        DoLoginOnStart();
+    }
+
+    private void DoLoginOnStart()
+    {
+        Loading_Page.SetActive(true);
+
+        string userEmail = PlayerPrefs.GetString("SaveUserEmail", string.Empty);
+        string userPassword = PlayerPrefs.GetString("SaveUserPassword", string.Empty);
+
+        PlayFabSettings.TitleId = "YOUR_TITLE_ID";
+        LoginWithEmailAddressRequest request = new LoginWithEmailAddressRequest
+        {
+            TitleId = "YOUR_TITLE_ID",
+            Email = userEmail,
+            Password = userPassword
+        };
+
+        PlayFabClientAPI.LoginWithEmailAddress(request, OnStartLoginWithEmailAddressSuccess, OnStartLoginWithEmailAddressFailure);
+    }
+
+    void OnStartLoginWithEmailAddressSuccess(LoginResult result)
+    {
+        Debug.Log("Successfully login");
+        StartCoroutine(OnStartLoginLoadingPageShowing());
+    }
+
+    IEnumerator OnStartLoginLoadingPageShowing()
+    {
+        yield return new WaitForSeconds(1f);
+        SceneManager.LoadScene("HomeScene");
+    }
+
+    void OnStartLoginWithEmailAddressFailure(PlayFabError error)
+    {
+        Debug.LogWarning("Login Failed");
+        Loading_Page.SetActive(false);
+    }
+
+    void Update()
+    {
+
+    }
+
+    IEnumerator CheckingCondition()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(0.5f);
+            LoginCondition();
+            RegisterCondition();
+        }
+    }
+
+    public void LoginEmailValidation()
+    {
+        bool loginEmailContainAlready = LoginEmailInputField.text.Contains("@");
+        bool loginEmailContainDot = LoginEmailInputField.text.Contains(".");
+
+        if (!loginEmailContainAlready || !loginEmailContainDot || LoginEmailInputField.text.Length < 13)
+        {
+            Login_Warning_Image.SetActive(true);
+            loginWarningText.text = "Please enter valid 'Email Address'.";
+        }
+        else
+        {
+            Login_Warning_Image.SetActive(false);
+            loginWarningText.text = string.Empty;
+        }
+    }
+
+    void LoginCondition()
+    {
+        bool loginEmailContainAlready = LoginEmailInputField.text.Contains("@");
+        bool loginEmailContainDot = LoginEmailInputField.text.Contains(".");
+
+        if (!loginEmailContainAlready || !loginEmailContainDot || LoginEmailInputField.text.Length < 13)
+        {
+            Login_Button.interactable = false;
+        }
+        else
+        {
+            Login_Button.interactable = true;
+        }
+    }
+
+    public void LoginButton()
+    {
+        PlayfabLoginProcess();
+    }
+
+    public void LoginErrorOkButton()
+    {
+        Login_Email_And_Password_Incorrect_Page.SetActive(false);
+    }
+
+    private void PlayfabLoginProcess()
+    {
+        Please_Wait_Page.SetActive(true);
+        loginEmail = LoginEmailInputField.text.ToLower().ToString();
+        loginPassword = LoginPasswordInputField.text.ToString();
+
+        PlayFabSettings.TitleId = "YOUR_TITLE_ID";
+        LoginWithEmailAddressRequest request = new LoginWithEmailAddressRequest()
+        {
+            TitleId = "YOUR_TITLE_ID",
+            Email = loginEmail,
+            Password = loginPassword
+        };
+
+        PlayFabClientAPI.LoginWithEmailAddress(request, OnLoginWithEmailAddressSuccess, OnLoginWithEmailAddressFailure);
+    }
+
+    void OnLoginWithEmailAddressSuccess(LoginResult result)
+    {
+        Debug.Log("Successfully login");
+
+        string newId = result.PlayFabId;
+        loginEmail = LoginEmailInputField.text.ToLower().ToString();
+        loginPassword = LoginPasswordInputField.text.ToString();
+
+        PlayerPrefs.SetString("SaveUserEmail", loginEmail);
+        PlayerPrefs.SetString("SaveUserPassword", loginPassword);
+
+        PlayerPrefs.SetString("SavePlayfabId", newId);
+        getPlayfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
+
+        StartCoroutine(LoginPleaseWaitPageShowingForSuccess());
+    }
+
+    IEnumerator LoginPleaseWaitPageShowingForSuccess()
+    {
+        yield return new WaitForSeconds(3f);
+        SceneManager.LoadScene("HomeScene");
+    }
+
+    IEnumerator LoginPleaseWaitPageShowingForFailure()
+    {
+        yield return new WaitForSeconds(3f);
+        Please_Wait_Page.SetActive(false);
+        Login_Email_And_Password_Incorrect_Page.SetActive(true);
+    }
+
+    void OnLoginWithEmailAddressFailure(PlayFabError error)
+    {
+        Debug.LogWarning("Login Failed");
+        StartCoroutine(LoginPleaseWaitPageShowingForFailure());
+    }
+
+
+
+    public void GoToRegisterPageButton()
+    {
+        Login_Page.SetActive(false);
+        Register_Page.SetActive(true);
+    }
+
+
+    public void RegisterNameLengthValidation()
+    {
+        if (RegisterNameInputField.text.Length < 3)
+        {
+            Register_Warning_Image.SetActive(true);
+            registerWarningText.text = "'Name' atleast of three characters long.";
+        }
+        else
+        {
+            Register_Warning_Image.SetActive(false);
+            registerWarningText.text = string.Empty;
+        }
+    }
+
+    public void RegisterEmailValidation()
+    {
+        bool loginEmailContainAlready = RegisterEmailInputField.text.Contains("@");
+        bool loginEmailContainDot = RegisterEmailInputField.text.Contains(".");
+
+        if (!loginEmailContainAlready || !loginEmailContainDot || RegisterEmailInputField.text.Length < 13)
+        {
+            Register_Warning_Image.SetActive(true);
+            registerWarningText.text = "Please enter valid 'Email Address'.";
+        }
+        else
+        {
+            Register_Warning_Image.SetActive(false);
+            registerWarningText.text = string.Empty;
+        }
+    }
+
+    public void RegisterPasswordLengthValidation()
+    {
+        if (RegisterPasswordInputField.text.Length < 8)
+        {
+            Register_Warning_Image.SetActive(true);
+            registerWarningText.text = "'Password' atleast of Eight characters long.";
+            RegisterConformPasswordInputField.interactable = false;
+        }
+        else
+        {
+            Register_Warning_Image.SetActive(false);
+            registerWarningText.text = string.Empty;
+            RegisterConformPasswordInputField.interactable = true;
+        }
+    }
+
+    public void RegisterPasswordMatchingValidation()
+    {
+        if (RegisterPasswordInputField.text != RegisterConformPasswordInputField.text)
+        {
+            Register_Warning_Image.SetActive(true);
+            registerWarningText.text = " 'Password' & 'Conform Password' both must be match.";
+        }
+        else
+        {
+            Register_Warning_Image.SetActive(false);
+            registerWarningText.text = string.Empty;
+        }
+    }
+
+    void RegisterCondition()
+    {
+        bool registerEmailContainAlready = RegisterEmailInputField.text.Contains("@");
+        bool registerEmailContainDot = RegisterEmailInputField.text.Contains(".");
+
+        if (RegisterNameInputField.text.Length < 3 || !registerEmailContainAlready || !registerEmailContainDot || RegisterEmailInputField.text.Length < 13
+           || RegisterPasswordInputField.text.Length < 8 || RegisterPasswordInputField.text != RegisterConformPasswordInputField.text)
+        {
+            Register_Button.interactable = false;
+        }
+        else
+        {
+            Register_Button.interactable = true;
+        }
+    }
+
+    public void RegisterButton()
+    {
+        PlayfabRegisterProcess();
+    }
+
+    public void RegisterErrorOkButton()
+    {
+        Register_User_Already_Exists_Page.SetActive(false);
+    }
+
+    private void PlayfabRegisterProcess()
+    {
+        Please_Wait_Page.SetActive(true);
+        RegisterName = RegisterNameInputField.text.ToString();
+        RegisterEmail = RegisterEmailInputField.text.ToLower().ToString();
+        RegisterPassword = RegisterPasswordInputField.text.ToString();
+
+        PlayFabSettings.TitleId = "YOUR_TITLE_ID";
+        RegisterPlayFabUserRequest request = new RegisterPlayFabUserRequest()
+        {
+            TitleId = "YOUR_TITLE_ID",
+            DisplayName = RegisterName,
+            Email = RegisterEmail,
+            Password = RegisterPassword,
+            RequireBothUsernameAndEmail = false
+        };
+
+        PlayFabClientAPI.RegisterPlayFabUser(request, OnRegisterPlayFabUserSuccess, OnRegisterPlayFabUserFailure);
+    }
+
+    void OnRegisterPlayFabUserSuccess(RegisterPlayFabUserResult result)
+    {
+        Debug.Log("Successfully Registered");
+
+        string newId = result.PlayFabId;
+        RegisterEmail = RegisterEmailInputField.text.ToLower().ToString();
+        RegisterPassword = RegisterPasswordInputField.text.ToString();
+
+        PlayerPrefs.SetString("SaveUserEmail", RegisterEmail);
+        PlayerPrefs.SetString("SaveUserPassword", RegisterPassword);
+
+        PlayerPrefs.SetString("SavePlayfabId", newId);
+        getPlayfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
+
+        StartCoroutine(RegisterPleaseWaitPageShowingForSuccess());
+    }
+
+    IEnumerator RegisterPleaseWaitPageShowingForSuccess()
+    {
+        yield return new WaitForSeconds(3f);
+        SceneManager.LoadScene("HomeScene");
+    }
+
+    IEnumerator RegisterPleaseWaitPageShowingForFailure()
+    {
+        yield return new WaitForSeconds(3f);
+        Please_Wait_Page.SetActive(false);
+        Register_User_Already_Exists_Page.SetActive(true);
+    }
+
+    void OnRegisterPlayFabUserFailure(PlayFabError error)
+    {
+        Debug.LogWarning("Registration Failed");
+        StartCoroutine(RegisterPleaseWaitPageShowingForFailure());
+        print(error.Error);
+    }
+
+
+
+
+
+    public void GoToLoginPageButton()
+    {
+        Login_Page.SetActive(true);
+        Register_Page.SetActive(false);
+    }
+}

@@ -1,0 +1,198 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using PlayFab;
+using PlayFab.ClientModels;
+
+public class OneFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
+{
+    [Header("-- Game Object --")]
+    public GameObject OneFifty_Rupees_Receive_Payment_Details_Page;
+    public GameObject Warning_Image;
+    public GameObject Warning_Text;
+    public Text warningText;
+    private string getPlayfabId;
+
+    [Header("-- Input Field --")]
+    public InputField fullNameInputField;
+    public InputField paytmNumberInputField;
+    public InputField conformPaytmNumberInputField;
+
+    [Header("-- Tickmark For Input Field --")]
+    public GameObject Tickmark_For_Full_Name_InputField;
+    public GameObject Tickmark_Paytm_Number_InputField;
+    public GameObject Tickmark_For_Conform_Paytm_Number_InputField;
+
+    [Header("== Button ==")]
+    public Button SubmitButton;
+    public GameObject Info_Image;
+
+    [Header("-- Script --")]
+    private DiceController diceController;
+
+    [Header("-- Success Failed Page For Payment Status --")]
+    public GameObject Payment_Successful_Page;
+    public GameObject Payment_Failed_Page;
+    public GameObject Please_Wait_Page;
+
+    private UserLocationScript userLocationScript;
+    private IpAddressLocater ipAddressLocater;
+
+    private string currentTime;
+    private string oneFiftyRupeesAmount = "150";
+
+    private void Awake()
+    {
+        diceController = FindObjectOfType<DiceController>();
+        userLocationScript = FindObjectOfType<UserLocationScript>();
+        ipAddressLocater = FindObjectOfType<IpAddressLocater>();
+    }
+
+    private void Start()
+    {
+        getPlayfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
+
+        conformPaytmNumberInputField.interactable = false;
+        Payment_Successful_Page.SetActive(false);
+        Payment_Failed_Page.SetActive(false);
+        Please_Wait_Page.SetActive(false);
+        Warning_Image.SetActive(false);
+        Warning_Text.SetActive(false);
+        warningText.text = string.Empty;
+
+        var time = System.DateTime.Now;
+        currentTime = time.ToString();
+        print(currentTime);
+    }
+
+    private void Update()
+    {
+        SubmitCondition();
+    }
+
+    public void CloseOneFiftyRupeesReceivePaymentDetailsPageButton()
+    {
+        OneFifty_Rupees_Receive_Payment_Details_Page.SetActive(false);
+    }
+
+    public void NameLengthValidation()
+    {
+        if (fullNameInputField.text.Length < 5)
+        {
+            Warning_Image.SetActive(true);
+            Warning_Text.SetActive(true);
+            warningText.text = "'Full Name' atleast of five characters long.";
+            Tickmark_For_Full_Name_InputField.SetActive(false);
+        }
+        else
+        {
+            Warning_Image.SetActive(false);
+            Warning_Text.SetActive(false);
+            warningText.text = string.Empty;
+            Tickmark_For_Full_Name_InputField.SetActive(true);
+        }
+    }
+
+    public void paytmNumberValidation()
+    {
+        if (paytmNumberInputField.text.Length == 10)
+        {
+            Warning_Image.SetActive(false);
+            Warning_Text.SetActive(false);
+            warningText.text = string.Empty;
+            conformPaytmNumberInputField.interactable = true;
+            Tickmark_Paytm_Number_InputField.SetActive(true);
+        }
+        else
+        {
+            Warning_Image.SetActive(true);
+            Warning_Text.SetActive(true);
+            warningText.text = "Please enter valid 'Paytm Number'.";
+            conformPaytmNumberInputField.interactable = false;
+            Tickmark_Paytm_Number_InputField.SetActive(false);
+        }
+    }
+
+    public void paytmNumberMatchingValidation()
+    {
+        if (paytmNumberInputField.text != conformPaytmNumberInputField.text)
+        {
+            Warning_Image.SetActive(true);
+            Warning_Text.SetActive(true);
+            warningText.text = " 'Paytm Number' & 'Conform' both must be match.";
+            Tickmark_For_Conform_Paytm_Number_InputField.SetActive(false);
+        }
+        else
+        {
+            Warning_Image.SetActive(false);
+            Warning_Text.SetActive(false);
+            warningText.text = string.Empty;
+            Tickmark_For_Conform_Paytm_Number_InputField.SetActive(true);
+        }
+    }
+
+    private void CheckUserCoinsVirtualCurrencyForPayout()
+    {
+        var level = 6000;
+        var request = new PurchaseItemRequest
+        {
+            ItemId = "3 USD",
+            Price = level,
+            VirtualCurrency = "CO"
+        };
+        PlayFabClientAPI.PurchaseItem(request, OnPurchaseItemSuccess, OnPurchaseItemFailure);
+    }
+
+    private void OnPurchaseItemSuccess(PurchaseItemResult result)
+    {
+        Payment_Successful_Page.SetActive(true);
+        SendOneFiftyRupeesPaymentDetailsToPhp();
+        StartCoroutine(HidePleaseWaitPageAfterSometime());
+    }
+
+    private void OnPurchaseItemFailure(PlayFabError error)
+    {
+        Payment_Failed_Page.SetActive(true);
+        StartCoroutine(HidePleaseWaitPageAfterSometime());
+        print(error.Error);
+    }
+
+    IEnumerator HidePleaseWaitPageAfterSometime()
+    {
+        yield return new WaitForSeconds(1f);
+        Please_Wait_Page.SetActive(false);
+    }
+
+    private void SubmitCondition()
+    {
+        if (fullNameInputField.text.Length < 5  || paytmNumberInputField.text.Length != 10 ||
+            paytmNumberInputField.text != conformPaytmNumberInputField.text)
+        {
+            SubmitButton.interactable = false;
+        }
+        else
+        {
+            SubmitButton.interactable = true;
+        }
+    }
+
+    public void SendOneFiftyRupeesPaymentDetailsToPhpButton()
+    {
+        CheckUserCoinsVirtualCurrencyForPayout();
+        Please_Wait_Page.SetActive(true);
+    }
+
+    void SendOneFiftyRupeesPaymentDetailsToPhp()
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
+        form.AddField("PaytmNumberFieldValue", paytmNumberInputField.text.ToLower());
+        form.AddField("RupeesAmountValue", oneFiftyRupeesAmount);
+        form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
+        form.AddField("PlayfabIdValue", getPlayfabId);
+        form.AddField("UserCountryValue", ipAddressLocater.userCountry);
+        form.AddField("UserPayoutDateValue", currentTime);
+        var w = new WWW("http://dice-payout.example/PaytmPayout.php", form);
+    }
+}
