@@ -65,7 +65,7 @@ public class AffiliateOffersScript : MonoBehaviour
 		yield return new WaitForSeconds (3.5f);
 		if (ipAddressLocater.userCountryCode == "US" && diceController.affiliateOffersCompletedCount == 0)
 		{
-			Open_Affiliate_Offers_Page_Button.SetActive (false);
+			Open_Affiliate_Offers_Page_Button.SetActive (true);
 
 			AffiliateOfferCoinRewardValueText1.text = "+" + affiliateOfferCoinRewardValue;
 

@@ -911,7 +911,7 @@ public class DiceController : MonoBehaviour
 
     void OnGetUserInventorySuccess(GetUserInventoryResult result)
     {
-        coins = result.VirtualCurrency["CO"];
+        coinCount = coins = result.VirtualCurrency["CO"];
         int virtualCurrencyStaminaValue = result.VirtualCurrency["ST"];
         int virtualCurrencyClickyPointsValue = result.VirtualCurrency["CP"];
 
