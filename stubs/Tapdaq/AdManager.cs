@@ -1,5 +1,5 @@
 // Stand-in for the Tapdaq ad network's plug-in: banners, interstitials and rewarded videos. A loaded
-// video is ready a frame later (AdAvailable); the user of the host decides, before it is shown, whether
+// video is ready a second later (AdAvailable); the user of the host decides, before it is shown, whether
 // it is watched to the end and whether the ad is clicked. It remembers and prints what it showed.
 using System;
 using System.Collections.Generic;
@@ -83,7 +83,7 @@ namespace Tapdaq
 
         public static void LoadRewardedVideoWithTag(string tag)
         {
-            Runtime.Later(() =>
+            Runtime.Later(1, () =>
             {
                 readyVideos.Add(tag);
                 TDCallbacks.AdAvailable?.Invoke(new TDAdEvent { adType = "REWARD_AD", tag = tag });

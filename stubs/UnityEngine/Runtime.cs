@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static readonly List<Call> invokes = new List<Call>();
         static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
-        static readonly List<KeyValuePair<int, Action>> later = new List<KeyValuePair<int, Action>>();
+        static readonly List<KeyValuePair<double, Action>> later = new List<KeyValuePair<double, Action>>();
         static readonly Dictionary<string, GameObject> shared = new Dictionary<string, GameObject>();
         static readonly Type[] boundTypes = { typeof(GameObject), typeof(Text), typeof(InputField), typeof(Button), typeof(Transform), typeof(AudioClip) };
         internal static string sceneToLoad;
@@ -105,7 +105,7 @@ namespace UnityEngine
                 invokes.Remove(call);
                 Send(call.owner, call.method);
             }
-            foreach (KeyValuePair<int, Action> action in later.Where(a => frame >= a.Key).ToList())
+            foreach (KeyValuePair<double, Action> action in later.Where(a => time + 1e-6 >= a.Key).ToList())
             {
                 later.Remove(action);
                 Run(action.Value);
@@ -177,9 +177,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void Later(Action action)
+        // Runs the action in a frame some seconds (one frame at least) from now.
+        internal static void Later(double seconds, Action action)
         {
-            later.Add(new KeyValuePair<int, Action>(frame + 1, action));
+            later.Add(new KeyValuePair<double, Action>(time + Math.Max(seconds, FrameSeconds), action));
         }
 
         internal static IEnumerable<T> Components<T>()
