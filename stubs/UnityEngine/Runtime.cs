@@ -36,8 +36,8 @@ namespace UnityEngine
         // The host's scene table: builds the named scene's objects and scripts.
         public static Action<string> Builder;
         public static string scene;
-        public static int frame;
-        public static double time;
+        internal static int frame;
+        internal static double time;
         public static bool paused;
         public static bool quit;
 

@@ -17,11 +17,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Quaternion
@@ -43,11 +38,6 @@ namespace UnityEngine
                 z = (float)(cy * cx * sz - sy * sx * cz),
                 w = (float)(cy * cx * cz + sy * sx * sz)
             };
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ", " + w + ")";
         }
     }
 
