@@ -12,7 +12,7 @@ using UnityEngine.SceneManagement;
 public static class Host
 {
     const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-    public const string Commands = "show | set Path value | press Script.Method [args] | wait seconds | land DiceSideN | back | resume | load SceneName | quit";
+    const string Commands = "show | set Path value | press Script.Method [args] | wait seconds | land DiceSideN | back | resume | load SceneName | quit";
 
     public static WebServer Web;
 
