@@ -12,7 +12,7 @@ using UnityEngine.SceneManagement;
 public static class Host
 {
     const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-    const string Commands = "show | set Path value | press Script.Method [args] | wait seconds | land DiceSideN | back | resume | load SceneName | quit";
+    const string Commands = "show | set Path value | press Path.Method [args] | wait seconds | land DiceSideN | back | resume | load SceneName | quit";
 
     public static WebServer Web;
 
@@ -107,36 +107,27 @@ public static class Host
     {
         string[] words = rest.Split(' ', 2);
         string[] path = words[0].Split('.');
-        object target = Root(path[0], out Type type);
-        for (int i = 1; i < path.Length; i++)
+        object target = Walk(path, out Type type);
+        MemberInfo member = type.GetMember(path[path.Length - 1], All).First(m => m is FieldInfo || m is PropertyInfo);
+        string value = words.Length > 1 ? words[1] : "";
+        if (member is FieldInfo field)
         {
-            MemberInfo member = type.GetMember(path[i], All).First(m => m is FieldInfo || m is PropertyInfo);
-            FieldInfo field = member as FieldInfo;
-            PropertyInfo property = member as PropertyInfo;
-            type = field?.FieldType ?? property.PropertyType;
-            if (i < path.Length - 1)
-            {
-                target = field != null ? field.GetValue(target) : property.GetValue(target);
-                type = target.GetType();
-            }
-            else if (field != null)
-            {
-                field.SetValue(target, Parse(words.Length > 1 ? words[1] : "", type));
-            }
-            else
-            {
-                property.SetValue(target, Parse(words.Length > 1 ? words[1] : "", type));
-            }
+            field.SetValue(target, Parse(value, field.FieldType));
+        }
+        else
+        {
+            PropertyInfo property = (PropertyInfo)member;
+            property.SetValue(target, Parse(value, property.PropertyType));
         }
     }
 
     static void Press(string rest)
     {
         string[] words = rest.Split(' ', 2);
-        int dot = words[0].LastIndexOf('.');
-        object target = Root(words[0].Substring(0, dot), out Type type);
+        string[] path = words[0].Split('.');
+        object target = Walk(path, out Type type);
         string[] args = words.Length > 1 ? words[1].Split(' ') : new string[0];
-        MethodInfo method = type.GetMethods(All).Where(m => m.Name == words[0].Substring(dot + 1))
+        MethodInfo method = type.GetMethods(All).Where(m => m.Name == path[path.Length - 1])
             .OrderBy(m => Math.Abs(m.GetParameters().Length - args.Length)).First();
         ParameterInfo[] parameters = method.GetParameters();
         if (parameters.Length == 1)
@@ -151,6 +142,20 @@ public static class Host
         {
             Console.WriteLine(e.InnerException);
         }
+    }
+
+    // The object that a member path's last member belongs to: a scene script or a stand-in's static
+    // class, then the fields and properties that the path names.
+    static object Walk(string[] path, out Type type)
+    {
+        object target = Root(path[0], out type);
+        for (int i = 1; i < path.Length - 1; i++)
+        {
+            MemberInfo member = type.GetMember(path[i], All).First(m => m is FieldInfo || m is PropertyInfo);
+            target = member is FieldInfo field ? field.GetValue(target) : ((PropertyInfo)member).GetValue(target);
+            type = target.GetType();
+        }
+        return target;
     }
 
     // A script of the scene, or a stand-in's static class.

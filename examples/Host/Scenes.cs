@@ -1,5 +1,6 @@
-// The Inspector's part: which scripts each scene holds, their value fields, and the pages that a
-// scene's scripts share. References that are not set here get objects of their own (Runtime).
+// The Inspector's part: which scripts each scene holds, their value fields, the pages that a
+// scene's scripts share, and the objects saved hidden. References that are not set here get
+// objects of their own (Runtime).
 using System;
 using UnityEngine;
 
@@ -10,6 +11,9 @@ public static class Scenes
 
     public static void Build(string scene)
     {
+        Runtime.Hide("Offer_Cancel_Page", "Please_Wait_Page", "Warning_Image", "Login_Warning_Image", "Register_Warning_Image", "warningImage", "Tickmark", "tickmark",
+            "Half_Dollar_Receive_Payment_Details_Page", "Twenty_Cents_Receive_Payment_Details_Page", "Ten_Rupees_Receive_Payment_Details_Page",
+            "TwentyFive_Rupees_Receive_Payment_Details_Page", "OneHundred_Rupees_Receive_Payment_Details_Page");
         if (scene != "RootedDeviceScene")
         {
             Add<RootedDeviceCheck>();

@@ -104,11 +104,11 @@ namespace Tapdaq
             Show("rewarded video " + tag + (watchToEnd ? ", watched to the end" : ", closed early") + (clickAd ? ", clicked" : ""));
             TDAdEvent e = new TDAdEvent { adType = "REWARD_AD", tag = tag };
             TDCallbacks.AdWillDisplay?.Invoke(e);
+            TDCallbacks.RewardVideoValidated?.Invoke(new TDVideoReward { Tag = tag, RewardValid = watchToEnd });
             if (clickAd)
             {
                 TDCallbacks.AdClicked?.Invoke(e);
             }
-            TDCallbacks.RewardVideoValidated?.Invoke(new TDVideoReward { Tag = tag, RewardValid = watchToEnd });
         }
 
         static void Show(string ad)

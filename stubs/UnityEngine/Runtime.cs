@@ -29,6 +29,7 @@ namespace UnityEngine
         static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly List<KeyValuePair<double, Action>> later = new List<KeyValuePair<double, Action>>();
         static readonly Dictionary<string, GameObject> shared = new Dictionary<string, GameObject>();
+        static readonly List<string> hidden = new List<string>();
         static readonly Type[] boundTypes = { typeof(GameObject), typeof(Text), typeof(InputField), typeof(Button), typeof(Transform), typeof(AudioClip) };
         internal static string sceneToLoad;
         internal static bool escape;
@@ -70,6 +71,12 @@ namespace UnityEngine
             {
                 shared[fieldName] = null;
             }
+        }
+
+        // The objects of the fields whose names begin so are saved hidden in the scene.
+        public static void Hide(params string[] fieldNames)
+        {
+            hidden.AddRange(fieldNames);
         }
 
         // An object that is not in the scene, to be instantiated.
@@ -310,6 +317,7 @@ namespace UnityEngine
             }
             scene = name;
             shared.Clear();
+            hidden.Clear();
             Builder(name);
             foreach (MonoBehaviour b in unawake.ToList())
             {
@@ -334,7 +342,7 @@ namespace UnityEngine
                 }
                 if (!shared.TryGetValue(field.Name, out GameObject go) || go == null)
                 {
-                    go = new GameObject(field.Name) { owner = b.GetType().Name };
+                    go = new GameObject(field.Name) { owner = b.GetType().Name, active = !hidden.Any(field.Name.StartsWith) };
                     if (shared.ContainsKey(field.Name))
                     {
                         shared[field.Name] = go;

@@ -128,7 +128,7 @@ public class DiceGameTests : GameTest
         Do("wait 0.1");
         Assert.True(bonus.Watch_Bonus_Rewarded_Video_Ad_Button.interactable);
         Do("set AdManager.clickAd true", "press BonusPageScript.WatchBonusRewardedVideoAdButton");
-        Assert.True(bonus.Failed_To_Complete_Bonus_Steps_Page.activeSelf);
+        Assert.False(bonus.Failed_To_Complete_Bonus_Steps_Page.activeSelf);
         Assert.True(bonus.Please_Wait_Page.activeSelf);
         Do("wait 3.9");
         Assert.Equal(2, Balance("CO"));
@@ -212,7 +212,7 @@ public class DiceGameTests : GameTest
         SignUp();
         Do("load GameScene", "set AffiliateOffersScript.affiliateOfferPageStaySeconds 1", "wait 3.5");
         AffiliateOffersScript offer = Script<AffiliateOffersScript>();
-        Assert.True(offer.Open_Affiliate_Offers_Page_Button.activeSelf);
+        Assert.True(offer.Open_Affiliate_Offers_Page_Button.activeSelf && !offer.Offer_Cancel_Page.activeSelf);
         Assert.Equal("+100", offer.AffiliateOfferCoinRewardValueText1.text);
         Assert.Equal("+100", offer.AffiliateOfferCoinRewardValueText2.text);
         Do("press AffiliateOffersScript.OpenAffiliateOffersPageButton", "press AffiliateOffersScript.CloseAffiliateOffersPageButton");

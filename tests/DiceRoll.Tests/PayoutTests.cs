@@ -106,6 +106,9 @@ public class PayoutTests : GameTest
 
         Do("press Server.Give CO 200", "load GameScene", "wait 0.1");
         ten = Script<TenRupeesReceivePaymentDetailsScript>();
+        Assert.False(ten.Ten_Rupees_Receive_Payment_Details_Page.activeSelf);
+        Do("press TenRupeesReceivePaymentDetailsScript.Ten_Rupees_Receive_Payment_Details_Page.SetActive true");
+        Assert.True(ten.Ten_Rupees_Receive_Payment_Details_Page.activeSelf);
         Fill("TenRupeesReceivePaymentDetailsScript", "fullNameInputField", "Ann Lee", "paytmMobileNumberInputField", "9876543210", "conformInputField", "9876543210");
         Assert.False(ten.Info_Image.activeSelf);
         Assert.True(ten.SubmitButton.interactable);
