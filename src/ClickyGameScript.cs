@@ -250,6 +250,7 @@ public class ClickyGameScript : MonoBehaviour {
 	
 	void OnGetUserInventoryFailure(PlayFabError error) {
 		print (error.Error);
+		Start_Playing_Clicky_Game_Button.interactable = true;
 	}
 
 

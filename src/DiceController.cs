@@ -570,7 +570,7 @@ public class DiceController : MonoBehaviour
         if (clickyRoundWinningCount == 4)
         {
             Indicator_Dot_Image_4.SetActive(true);
-            
+            clickyRoundWinningCount = 0;
             IncrementOneClickyPointsVirtualCurrency();
             StartCoroutine(HideWinningClickyImageAfterSomeTime());
 
@@ -583,6 +583,7 @@ public class DiceController : MonoBehaviour
         Winning_Clicky_Image.SetActive(true);
         yield return new WaitForSeconds(1f);
         Winning_Clicky_Image.SetActive(false);
+        HideIndicatorDotOnLosingTheRound();
     }
 
 

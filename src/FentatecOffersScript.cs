@@ -447,7 +447,7 @@ public class FentatecOffersScript : MonoBehaviour {
 
     public void ClaimFentatecCoinRewardButton()
     {        
-        if(numberOfAppRequiredToInstall != numberOfAppSuccessfullyInstalled)
+        if(numberOfAppRequiredToInstall != numberOfAppSuccessfullyInstalled || numberOfAppRequiredToInstall == 0)
         {
             Failed_To_Complete_Fentatec_Bonus_Steps_Page.SetActive(true);
         }

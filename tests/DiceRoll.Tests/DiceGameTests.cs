@@ -65,6 +65,12 @@ public class DiceGameTests : GameTest
         Assert.Equal(1, Balance("CP"));
         Do("wait 1");
         Assert.Equal("1", dice.clickyPointCountText.text);
+        Assert.DoesNotContain(dots, d => d.activeSelf);
+        for (int win = 0; win < 4; win++)
+        {
+            Throw("HiButton", 3);
+        }
+        Assert.Equal(2, Balance("CP"));
         Throw("HiButton", 1);
         Assert.DoesNotContain(dots, d => d.activeSelf);
     }
@@ -168,6 +174,10 @@ public class DiceGameTests : GameTest
         Assert.True(clicky.No_Clicky_Points_Page.activeSelf);
         Do("press ClickyGameScript.BackFromClickyGameOkButton");
         Assert.False(clicky.No_Clicky_Points_Page.activeSelf || clicky.Clicky_Game_Page.activeSelf);
+
+        Host.Start();
+        Do("load GameScene", "wait 0.1", "press ClickyGameScript.OpenClickyPageButton", "press ClickyGameScript.StartPlayingClickyGameButton");
+        Assert.True(Script<ClickyGameScript>().Start_Playing_Clicky_Game_Button.interactable);
     }
 
     [Fact]
