@@ -66,18 +66,16 @@ public class AuthenticationScript : MonoBehaviour
     {
         Loading_Page.SetActive(true);
 
-        string userEmail = PlayerPrefs.GetString("SaveUserEmail", string.Empty);
-        string userPassword = PlayerPrefs.GetString("SaveUserPassword", string.Empty);
+        string userLoginKey = PlayerPrefs.GetString("SaveUserLoginKey", string.Empty);
 
         PlayFabSettings.TitleId = "YOUR_TITLE_ID";
-        LoginWithEmailAddressRequest request = new LoginWithEmailAddressRequest
+        LoginWithCustomIDRequest request = new LoginWithCustomIDRequest
         {
             TitleId = "YOUR_TITLE_ID",
-            Email = userEmail,
-            Password = userPassword
+            CustomId = userLoginKey
         };
 
-        PlayFabClientAPI.LoginWithEmailAddress(request, OnStartLoginWithEmailAddressSuccess, OnStartLoginWithEmailAddressFailure);
+        PlayFabClientAPI.LoginWithCustomID(request, OnStartLoginWithEmailAddressSuccess, OnStartLoginWithEmailAddressFailure);
     }
 
     void OnStartLoginWithEmailAddressSuccess(LoginResult result)
@@ -118,7 +116,7 @@ public class AuthenticationScript : MonoBehaviour
         bool loginEmailContainAlready = LoginEmailInputField.text.Contains("@");
         bool loginEmailContainDot = LoginEmailInputField.text.Contains(".");
 
-        if (!loginEmailContainAlready || !loginEmailContainDot || LoginEmailInputField.text.Length < 13)
+        if (!loginEmailContainAlready || !loginEmailContainDot)
         {
             Login_Warning_Image.SetActive(true);
             loginWarningText.text = "Please enter valid 'Email Address'.";
@@ -135,7 +133,7 @@ public class AuthenticationScript : MonoBehaviour
         bool loginEmailContainAlready = LoginEmailInputField.text.Contains("@");
         bool loginEmailContainDot = LoginEmailInputField.text.Contains(".");
 
-        if (!loginEmailContainAlready || !loginEmailContainDot || LoginEmailInputField.text.Length < 13)
+        if (!loginEmailContainAlready || !loginEmailContainDot)
         {
             Login_Button.interactable = false;
         }
@@ -181,7 +179,7 @@ public class AuthenticationScript : MonoBehaviour
         loginPassword = LoginPasswordInputField.text.ToString();
 
         PlayerPrefs.SetString("SaveUserEmail", loginEmail);
-        PlayerPrefs.SetString("SaveUserPassword", loginPassword);
+        SaveLoginKey();
 
         PlayerPrefs.SetString("SavePlayfabId", newId);
         getPlayfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
@@ -236,7 +234,7 @@ public class AuthenticationScript : MonoBehaviour
         bool loginEmailContainAlready = RegisterEmailInputField.text.Contains("@");
         bool loginEmailContainDot = RegisterEmailInputField.text.Contains(".");
 
-        if (!loginEmailContainAlready || !loginEmailContainDot || RegisterEmailInputField.text.Length < 13)
+        if (!loginEmailContainAlready || !loginEmailContainDot)
         {
             Register_Warning_Image.SetActive(true);
             registerWarningText.text = "Please enter valid 'Email Address'.";
@@ -283,7 +281,7 @@ public class AuthenticationScript : MonoBehaviour
         bool registerEmailContainAlready = RegisterEmailInputField.text.Contains("@");
         bool registerEmailContainDot = RegisterEmailInputField.text.Contains(".");
 
-        if (RegisterNameInputField.text.Length < 3 || !registerEmailContainAlready || !registerEmailContainDot || RegisterEmailInputField.text.Length < 13
+        if (RegisterNameInputField.text.Length < 3 || !registerEmailContainAlready || !registerEmailContainDot
            || RegisterPasswordInputField.text.Length < 8 || RegisterPasswordInputField.text != RegisterConformPasswordInputField.text)
         {
             Register_Button.interactable = false;
@@ -333,7 +331,7 @@ public class AuthenticationScript : MonoBehaviour
         RegisterPassword = RegisterPasswordInputField.text.ToString();
 
         PlayerPrefs.SetString("SaveUserEmail", RegisterEmail);
-        PlayerPrefs.SetString("SaveUserPassword", RegisterPassword);
+        SaveLoginKey();
 
         PlayerPrefs.SetString("SavePlayfabId", newId);
         getPlayfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
@@ -369,5 +367,22 @@ public class AuthenticationScript : MonoBehaviour
     {
         Login_Page.SetActive(true);
         Register_Page.SetActive(false);
+    }
+
+    // The login on start uses a key of this device, linked to the account, so that no password is saved.
+    private void SaveLoginKey()
+    {
+        string loginKey = System.Guid.NewGuid().ToString();
+        PlayerPrefs.SetString("SaveUserLoginKey", loginKey);
+        PlayFabClientAPI.LinkCustomID(new LinkCustomIDRequest { CustomId = loginKey }, OnLinkCustomIDSuccess, OnLinkCustomIDFailure);
+    }
+
+    void OnLinkCustomIDSuccess(LinkCustomIDResult result)
+    {
+    }
+
+    void OnLinkCustomIDFailure(PlayFabError error)
+    {
+        print(error.Error);
     }
 }

@@ -365,7 +365,7 @@ public class HomeSceneScript : MonoBehaviour
     public void ProceedUserLogoutButton()
     {
         PlayerPrefs.SetString("SaveUserEmail", string.Empty);
-        PlayerPrefs.SetString("SaveUserPassword", string.Empty);
+        PlayerPrefs.SetString("SaveUserLoginKey", string.Empty);
         PlayerPrefs.SetString("SavePlayfabId", string.Empty);
         SceneManager.LoadScene("AuthenticationScene");
     }

@@ -10,6 +10,7 @@ public class InternetConnectionCheck : MonoBehaviour
         {
             WWW www = new WWW("http://google.com");
             yield return new WaitForSeconds(2.5f);
+            yield return www;
             print(www.bytesDownloaded);
 
             if (www.bytesDownloaded > 8000)

@@ -20,6 +20,11 @@ public class IpAddressLocater : MonoBehaviour
         {
             JsonDataString = readingsite.text;
         }
+        else
+        {
+            print(readingsite.error);
+            yield break;
+        }
 
         JSONNode getIpLocationData = JSON.Parse(JsonDataString);
 

@@ -31,6 +31,7 @@ public class ReconnectScript : MonoBehaviour
         {
             var www = new WWW("http://google.com");
             yield return new WaitForSeconds(2.5f);
+            yield return www;
             print(www.bytesDownloaded);
 
             if(www.bytesDownloaded > 8000)

@@ -17,6 +17,7 @@ public class RegisterScript : MonoBehaviour
     public GameObject tickmarkForGmailField;
     public GameObject tickmarkForPassswordField;
     public GameObject tickmarkForConformPasswordField;
+    private WWW registrationRequest;
 
     // Start is called before the first frame update
     void Start()
@@ -128,13 +129,12 @@ public class RegisterScript : MonoBehaviour
         form.AddField("GmailFieldValue", gmailInputField.text.ToLower());
         form.AddField("PasswordFieldValue", passwordInputField.text);
        
-        WWW www = new WWW("http://localhost/DiceRoll/Register.php", form);
+        registrationRequest = new WWW("https://localhost/DiceRoll/Register.php", form);
     }
 
     IEnumerator GetRegistrationStatusFromPhp()
     {
-        yield return new WaitForSeconds(4f);
-        WWW registrationStatus = new WWW("http://localhost/DiceRoll/Register.php");
+        WWW registrationStatus = registrationRequest;
 
         yield return registrationStatus;
 

@@ -33,6 +33,7 @@ public class StartSceneScript : MonoBehaviour
             var www = new WWW("http://google.com");
 
             yield return new WaitForSeconds(2.5f);
+            yield return www;
 
             print(www.bytesDownloaded);
 

@@ -10,6 +10,21 @@ namespace PlayFab.ClientModels
         public string Password;
     }
 
+    public class LoginWithCustomIDRequest
+    {
+        public string TitleId;
+        public string CustomId;
+    }
+
+    public class LinkCustomIDRequest
+    {
+        public string CustomId;
+    }
+
+    public class LinkCustomIDResult
+    {
+    }
+
     public class LoginResult
     {
         public string PlayFabId;

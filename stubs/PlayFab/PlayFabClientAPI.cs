@@ -34,6 +34,7 @@ namespace PlayFab
             public string Email;
             public string Password;
             public string DisplayName;
+            public string CustomId;
             public Dictionary<string, int> VirtualCurrency = Currencies.ToDictionary(c => c, c => 0);
         }
 
@@ -70,6 +71,22 @@ namespace PlayFab
             }
             player = account;
             resultCallback(new LoginResult { PlayFabId = player.PlayFabId });
+        }
+
+        public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            Account account = accounts.FirstOrDefault(a => a.CustomId != null && a.CustomId == request.CustomId);
+            LoginWithEmailAddress(new LoginWithEmailAddressRequest { Email = account?.Email, Password = account?.Password }, resultCallback, errorCallback);
+        }
+
+        // Links a custom ID to the signed-in player's account, in place of the one it had.
+        public static void LinkCustomID(LinkCustomIDRequest request, Action<LinkCustomIDResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (SignedIn(errorCallback))
+            {
+                player.CustomId = request.CustomId;
+                resultCallback(new LinkCustomIDResult());
+            }
         }
 
         public static void AddUserVirtualCurrency(AddUserVirtualCurrencyRequest request, Action<ModifyUserVirtualCurrencyResult> resultCallback, Action<PlayFabError> errorCallback)

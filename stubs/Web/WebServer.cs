@@ -23,7 +23,6 @@ public class WebServer
     readonly Dictionary<string, string[]> countries;
     readonly HashSet<string> gmails = new HashSet<string>();
     readonly HttpListener listener = new HttpListener();
-    bool lastRegistrationSucceeded;
 
     // The table: a line for each address, "address<TAB>country<TAB>country code".
     public WebServer(string geoTable)
@@ -85,13 +84,9 @@ public class WebServer
             Console.WriteLine("Payout request to " + path + ": " + string.Join(", ", fields.AllKeys.Select(k => k + "=" + fields[k])));
             answer = "Success";
         }
-        else if (path == "/DiceRoll/Register.php")
+        else if (request.HttpMethod == "POST" && path == "/DiceRoll/Register.php")
         {
-            if (request.HttpMethod == "POST")
-            {
-                lastRegistrationSucceeded = fields["GmailFieldValue"] != null && gmails.Add(fields["GmailFieldValue"]);
-            }
-            answer = lastRegistrationSucceeded ? "Success" : "Already registered";
+            answer = fields["GmailFieldValue"] != null && gmails.Add(fields["GmailFieldValue"]) ? "Success" : "Already registered";
         }
         byte[] body = Encoding.UTF8.GetBytes(answer ?? "Not found");
         context.Response.StatusCode = answer == null ? 404 : 200;

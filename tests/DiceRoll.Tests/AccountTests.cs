@@ -24,7 +24,7 @@ public class AccountTests : GameTest
         Do("wait 3");
         AssertScene("HomeScene");
         Assert.Equal("ann.lee@mail.com", PlayerPrefs.GetString("SaveUserEmail"));
-        Assert.Equal("secret123", PlayerPrefs.GetString("SaveUserPassword"));
+        Assert.Equal("", PlayerPrefs.GetString("SaveUserPassword"));
         Assert.NotEqual("", PlayerPrefs.GetString("SavePlayfabId"));
         Assert.Equal("Ann", Script<HomeSceneScript>().nameTextValue.text);
 
@@ -40,13 +40,13 @@ public class AccountTests : GameTest
     [Fact]
     public void LoginChecksTheEmailAndPassword()
     {
-        SignUp();
+        SignUp("ann@mail.com");
         Do("press HomeSceneScript.ProceedUserLogoutButton", "wait 0.1",
-            "set AuthenticationScript.LoginEmailInputField.text ann@mail.com", "press AuthenticationScript.LoginEmailValidation", "wait 0.5");
+            "set AuthenticationScript.LoginEmailInputField.text ann@mail", "press AuthenticationScript.LoginEmailValidation", "wait 0.5");
         AuthenticationScript auth = Script<AuthenticationScript>();
         Assert.Equal("Please enter valid 'Email Address'.", auth.loginWarningText.text);
         Assert.False(auth.Login_Button.interactable);
-        Do("set AuthenticationScript.LoginEmailInputField.text Ann.Lee@Mail.com", "press AuthenticationScript.LoginEmailValidation",
+        Do("set AuthenticationScript.LoginEmailInputField.text Ann@Mail.com", "press AuthenticationScript.LoginEmailValidation",
             "set AuthenticationScript.LoginPasswordInputField.text wrong-secret", "wait 0.5");
         Assert.True(auth.Login_Button.interactable);
         Do("press AuthenticationScript.LoginButton", "wait 3");
@@ -57,8 +57,8 @@ public class AccountTests : GameTest
         AssertScene("AuthenticationScene");
         Do("wait 0.1");
         AssertScene("HomeScene");
-        Assert.Equal("ann.lee@mail.com", PlayerPrefs.GetString("SaveUserEmail"));
-        Assert.Equal("secret123", PlayerPrefs.GetString("SaveUserPassword"));
+        Assert.Equal("ann@mail.com", PlayerPrefs.GetString("SaveUserEmail"));
+        Assert.Equal("", PlayerPrefs.GetString("SaveUserPassword"));
     }
 
     [Fact]
@@ -141,7 +141,7 @@ public class AccountTests : GameTest
         Assert.False(Script<HomeSceneScript>().Logout_Page.activeSelf);
         Do("press HomeSceneScript.LogoutButton", "press HomeSceneScript.ProceedUserLogoutButton", "wait 2");
         AssertScene("AuthenticationScene");
-        Assert.Equal("", PlayerPrefs.GetString("SaveUserEmail") + PlayerPrefs.GetString("SaveUserPassword") + PlayerPrefs.GetString("SavePlayfabId"));
+        Assert.Equal("", PlayerPrefs.GetString("SaveUserEmail") + PlayerPrefs.GetString("SaveUserLoginKey") + PlayerPrefs.GetString("SavePlayfabId"));
         Assert.True(Script<AuthenticationScript>().Login_Page.activeSelf);
     }
 

@@ -144,11 +144,8 @@ public class PayoutTests : GameTest
         Do("press RegisterScript.NameLengthValidation", "press RegisterScript.GmailValidation", "press RegisterScript.PasswordMatchingValidation");
         Assert.True(register.tickmarkForNameField.activeSelf && register.tickmarkForGmailField.activeSelf && register.tickmarkForConformPasswordField.activeSelf);
         Assert.True(register.registerButton.interactable);
-        Do("press RegisterScript.RegisterButton", "wait 4");
-        Assert.True(Printed("Success"));
-        Assert.False(Printed("nothing found"));
-        Do("press RegisterScript.RegisterButton", "wait 4");
-        Assert.True(Printed("nothing found"));
+        Do("press RegisterScript.RegisterButton", "press RegisterScript.RegisterButton", "wait 4");
+        Assert.True(Printed("Success") && output.ToString().IndexOf("Success") < output.ToString().IndexOf("nothing found"));
         Do("press RegisterScript.GoToLoginPageButton");
         AssertScene("LoginScene");
     }

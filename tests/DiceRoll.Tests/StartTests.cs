@@ -64,6 +64,11 @@ public class StartTests : GameTest
         india.Stop();
         Assert.Equal("India", Script<IpAddressLocater>().userCountry);
         Assert.Equal("IN", Script<IpAddressLocater>().userCountryCode);
+
+        Environment.SetEnvironmentVariable("WWW_SERVER", ClosedAddress());
+        Do("load PayoutScene", "wait 0.1");
+        Assert.Null(Script<IpAddressLocater>().userCountry);
+        Assert.False(Printed("NullReferenceException"));
     }
 
     [Fact]
