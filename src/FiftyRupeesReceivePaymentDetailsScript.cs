@@ -174,9 +174,7 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
 
     private void OnPurchaseItemSuccess(PurchaseItemResult result)
     {
-        Payment_Successful_Page.SetActive(true);
-
-        SendfiftyRupeesPaymentDetailsToPhp();
+        StartCoroutine(SendfiftyRupeesPaymentDetailsToPhp());
 
         StartCoroutine(HidePleaseWaitPageAfterSometime());
     }
@@ -218,7 +216,7 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
         CheckUserCoinsVirtualCurrencyForPayout();
         Please_Wait_Page.SetActive(true);
     }
-    private void SendfiftyRupeesPaymentDetailsToPhp()
+    private IEnumerator SendfiftyRupeesPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
 
@@ -228,8 +226,28 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
         form.AddField("PlayfabIdValue", getPlayfabId);
         form.AddField("UserCountryValue", ipAddressLocater.userCountry);
+        currentTime = System.DateTime.Now.ToString();
         form.AddField("UserPayoutDateValue", currentTime);
 
-        WWW www = new WWW("http://payout.example/PaytmPayout.php", form);
+        WWW www = new WWW("https://payout.example/PaytmPayout.php", form);
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            Payment_Failed_Page.SetActive(true);
+            PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { VirtualCurrency = "CO", Amount = 2000 }, OnAddUserVirtualCurrencySuccess, OnAddUserVirtualCurrencyFailure);
+        }
+    }
+
+    void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
+    {
+    }
+
+    void OnAddUserVirtualCurrencyFailure(PlayFabError error)
+    {
+        print(error.Error);
     }
 }

@@ -97,9 +97,8 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
     public void PaypalEmailValidation()
     {
         var containsAtTheRateSymbol = paypalEmailInputField.text.Contains("@");
-        var containsComSymbol = paypalEmailInputField.text.EndsWith(".com");
-        if (containsAtTheRateSymbol == true && containsComSymbol == true &&
-            paypalEmailInputField.text.Length >= 13)
+        var containsDotSymbol = paypalEmailInputField.text.Contains(".");
+        if (containsAtTheRateSymbol == true && containsDotSymbol == true)
         {
             Warning_Image.SetActive(false);
             Warning_Text.SetActive(false);
@@ -149,8 +148,7 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
 
     private void OnPurchaseItemSuccess(PurchaseItemResult result)
     {
-        Payment_Successful_Page.SetActive(true);
-        SendFiveDollarPaymentDetailsToPhp();
+        StartCoroutine(SendFiveDollarPaymentDetailsToPhp());
         StartCoroutine(HidePleaseWaitPageAfterSometime());
     }
 
@@ -170,9 +168,8 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
     private void SubmitCondition()
     {
         var containsAtTheRateSymbol = paypalEmailInputField.text.Contains("@");
-        var containsComSymbol = paypalEmailInputField.text.EndsWith(".com");
-        if (containsAtTheRateSymbol == false || containsComSymbol == false || fullNameInputField.text.Length < 5 ||
-            paypalEmailInputField.text.Length < 13 ||
+        var containsDotSymbol = paypalEmailInputField.text.Contains(".");
+        if (containsAtTheRateSymbol == false || containsDotSymbol == false || fullNameInputField.text.Length < 5 ||
             paypalEmailInputField.text != conformInputField.text)
         {
             SubmitButton.interactable = false;
@@ -189,7 +186,7 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
         Please_Wait_Page.SetActive(true);
     }
 
-    void SendFiveDollarPaymentDetailsToPhp()
+    IEnumerator SendFiveDollarPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
         form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
@@ -198,7 +195,27 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
         form.AddField("PlayfabIdValue", getPlayfabId);
         form.AddField("UserCountryValue", ipAddressLocater.userCountry);
+        currentTime = System.DateTime.Now.ToString();
         form.AddField("UserPayoutDateValue", currentTime);
-        var w = new WWW("http://dice-payout.example/PaypalPayout.php", form);
+        var w = new WWW("https://dice-payout.example/PaypalPayout.php", form);
+        yield return w;
+        if (string.IsNullOrEmpty(w.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            Payment_Failed_Page.SetActive(true);
+            PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { VirtualCurrency = "CO", Amount = 10000 }, OnAddUserVirtualCurrencySuccess, OnAddUserVirtualCurrencyFailure);
+        }
+    }
+
+    void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
+    {
+    }
+
+    void OnAddUserVirtualCurrencyFailure(PlayFabError error)
+    {
+        print(error.Error);
     }
 }

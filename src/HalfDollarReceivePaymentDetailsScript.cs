@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -74,9 +75,8 @@ public class HalfDollarReceivePaymentDetailsScript : MonoBehaviour
     public void PaypalEmailValidation()
     {
         var containsAtTheRateSymbol = paypalEmailInputField.text.Contains("@");
-        var containsComSymbol = paypalEmailInputField.text.EndsWith(".com");
-        if (containsAtTheRateSymbol == true && containsComSymbol == true &&
-            paypalEmailInputField.text.Length >= 13)
+        var containsDotSymbol = paypalEmailInputField.text.Contains(".");
+        if (containsAtTheRateSymbol == true && containsDotSymbol == true)
         {
             Warning_Image.SetActive(false);
             warningText.text = string.Empty;
@@ -111,9 +111,8 @@ public class HalfDollarReceivePaymentDetailsScript : MonoBehaviour
     private void SubmitCondition()
     {
         var containsAtTheRateSymbol = paypalEmailInputField.text.Contains("@");
-        var containsComSymbol = paypalEmailInputField.text.EndsWith(".com");
-        if (containsAtTheRateSymbol == false || containsComSymbol == false || fullNameInputField.text.Length < 5 ||
-            paypalEmailInputField.text.Length < 13 ||
+        var containsDotSymbol = paypalEmailInputField.text.Contains(".");
+        if (containsAtTheRateSymbol == false || containsDotSymbol == false || fullNameInputField.text.Length < 5 ||
             paypalEmailInputField.text != conformInputField.text || diceController.coinCount < 1200)
         {
             SubmitButton.interactable = false;
@@ -141,17 +140,27 @@ public class HalfDollarReceivePaymentDetailsScript : MonoBehaviour
         diceController.coinCount = diceController.coinCount - 1200;
         diceController.SaveGameData();
         diceController.LoadGameData();
-        SendHalfDollarPaymentDetailsToPhp();
-        Payment_Successful_Page.SetActive(true);
+        StartCoroutine(SendHalfDollarPaymentDetailsToPhp());
     }
 
-    void SendHalfDollarPaymentDetailsToPhp()
+    IEnumerator SendHalfDollarPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
         form.AddField("FullNameFieldValue", fullNameInputField.text);
         form.AddField("PaypalEmailFieldValue", paypalEmailInputField.text.ToLower());
         form.AddField("DollarAmountValue", halfDollarAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
-        var w = new WWW("http://dice-payout.example/PaypalPayout.php", form);
+        var w = new WWW("https://dice-payout.example/PaypalPayout.php", form);
+        yield return w;
+        if (string.IsNullOrEmpty(w.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            diceController.coinCount = diceController.coinCount + 1200;
+            Warning_Image.SetActive(true);
+            warningText.text = "Payout request failed, please try again.";
+        }
     }
 }

@@ -146,8 +146,7 @@ public class OneFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
 
     private void OnPurchaseItemSuccess(PurchaseItemResult result)
     {
-        Payment_Successful_Page.SetActive(true);
-        SendOneFiftyRupeesPaymentDetailsToPhp();
+        StartCoroutine(SendOneFiftyRupeesPaymentDetailsToPhp());
         StartCoroutine(HidePleaseWaitPageAfterSometime());
     }
 
@@ -183,7 +182,7 @@ public class OneFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
         Please_Wait_Page.SetActive(true);
     }
 
-    void SendOneFiftyRupeesPaymentDetailsToPhp()
+    IEnumerator SendOneFiftyRupeesPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
         form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
@@ -192,7 +191,27 @@ public class OneFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
         form.AddField("PlayfabIdValue", getPlayfabId);
         form.AddField("UserCountryValue", ipAddressLocater.userCountry);
+        currentTime = System.DateTime.Now.ToString();
         form.AddField("UserPayoutDateValue", currentTime);
-        var w = new WWW("http://dice-payout.example/PaytmPayout.php", form);
+        var w = new WWW("https://dice-payout.example/PaytmPayout.php", form);
+        yield return w;
+        if (string.IsNullOrEmpty(w.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            Payment_Failed_Page.SetActive(true);
+            PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { VirtualCurrency = "CO", Amount = 6000 }, OnAddUserVirtualCurrencySuccess, OnAddUserVirtualCurrencyFailure);
+        }
+    }
+
+    void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
+    {
+    }
+
+    void OnAddUserVirtualCurrencyFailure(PlayFabError error)
+    {
+        print(error.Error);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -132,16 +133,26 @@ public class OneHundredRupeesReceivePaymentDetailsScript : MonoBehaviour
         diceController.coinCount = diceController.coinCount - 2200;
         diceController.SaveGameData();
         diceController.LoadGameData();
-        SendOneDollarPaymentDetailsToPhp();
-        Payment_Successful_Page.SetActive(true);
+        StartCoroutine(SendOneDollarPaymentDetailsToPhp());
     }
 
-    void SendOneDollarPaymentDetailsToPhp()
+    IEnumerator SendOneDollarPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
         form.AddField("FullNameFieldValue", fullNameInputField.text);
         form.AddField("PaytmMobileNumberFieldValue", paytmMobileNumberInputField.text.ToString());
         form.AddField("RupeesAmountValue", oneHundredRupeesAmount);
         var w = new WWW("https://dice-payout-alt.example/PaytmPayout.php", form);
+        yield return w;
+        if (string.IsNullOrEmpty(w.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            diceController.coinCount = diceController.coinCount + 2200;
+            Warning_Image.SetActive(true);
+            warningText.text = "Payout request failed, please try again.";
+        }
     }
 }

@@ -99,9 +99,9 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
     public void PaypalEmailValidation()
     {
         bool EmailContainAtTheRateOfSymbol = paypalEmailInputField.text.Contains("@");
-        bool EmailEndsWith = paypalEmailInputField.text.EndsWith(".com");
+        bool EmailContainsDot = paypalEmailInputField.text.Contains(".");
 
-        if (EmailContainAtTheRateOfSymbol == false || EmailEndsWith == false || paypalEmailInputField.text.Length < 13)
+        if (EmailContainAtTheRateOfSymbol == false || EmailContainsDot == false)
         {
             Warning_Image.SetActive(true);
             Warning_Text.SetActive(true);
@@ -155,8 +155,7 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
 
     void OnPurchaseItemSuccess(PurchaseItemResult result)
     {
-        Payment_Successful_Page.SetActive(true);
-        SendThreeDollarPaymentDetailsToPhp();// When Coins Are Deducted Successfully Then Here We Are Sending User Details To Php Server
+        StartCoroutine(SendThreeDollarPaymentDetailsToPhp());// When Coins Are Deducted Successfully Then Here We Are Sending User Details To Php Server
         StartCoroutine(HidePleaseWaitPageAfterSometime());
     }
 
@@ -176,9 +175,9 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
     void SubmitCondition()
     {
         bool EmailContainAtTheRateOfSymbol = paypalEmailInputField.text.Contains("@");
-        bool EmailEndsWith = paypalEmailInputField.text.EndsWith(".com");
+        bool EmailContainsDot = paypalEmailInputField.text.Contains(".");
 
-        if (EmailContainAtTheRateOfSymbol == false || EmailEndsWith == false || fullNameInputField.text.Length < 5 || paypalEmailInputField.text.Length < 13 || paypalEmailInputField.text != conformInputField.text)
+        if (EmailContainAtTheRateOfSymbol == false || EmailContainsDot == false || fullNameInputField.text.Length < 5 || paypalEmailInputField.text != conformInputField.text)
         {
             SubmitButton.interactable = false;
         }
@@ -194,7 +193,7 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
         Please_Wait_Page.SetActive(true);
     }
 
-    void SendThreeDollarPaymentDetailsToPhp()
+    IEnumerator SendThreeDollarPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
 
@@ -204,8 +203,28 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
         form.AddField("PlayfabIdValue", getPlayfabId);
         form.AddField("UserCountryValue", ipAddressLocater.userCountry);
+        currentTime = System.DateTime.Now.ToString();
         form.AddField("UserPayoutDateValue", currentTime);
 
-        WWW www = new WWW("http://payouts.example/PaypalPayout.php", form);
+        WWW www = new WWW("https://payouts.example/PaypalPayout.php", form);
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            Payment_Failed_Page.SetActive(true);
+            PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { VirtualCurrency = "CO", Amount = 6000 }, OnAddUserVirtualCurrencySuccess, OnAddUserVirtualCurrencyFailure);
+        }
+    }
+
+    void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
+    {
+    }
+
+    void OnAddUserVirtualCurrencyFailure(PlayFabError error)
+    {
+        print(error.Error);
     }
 }

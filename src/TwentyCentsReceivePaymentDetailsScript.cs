@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -70,9 +71,9 @@ public class TwentyCentsReceivePaymentDetailsScript : MonoBehaviour
     public void PaypalEmailValidation()
     {
         bool EmailContainAtTheRateOfSymbol = paypalEmailInputField.text.Contains("@");
-        bool EmailEndsWith = paypalEmailInputField.text.EndsWith(".com");
+        bool EmailContainsDot = paypalEmailInputField.text.Contains(".");
 
-        if (EmailContainAtTheRateOfSymbol == false || EmailEndsWith == false || paypalEmailInputField.text.Length < 13)
+        if (EmailContainAtTheRateOfSymbol == false || EmailContainsDot == false)
         {
             Warning_Image.SetActive(true);
             warningText.text = "Please enter valid 'PayPal Email Address'.";
@@ -109,9 +110,9 @@ public class TwentyCentsReceivePaymentDetailsScript : MonoBehaviour
     void SubmitCondition()
     {
         bool EmailContainAtTheRateOfSymbol = paypalEmailInputField.text.Contains("@");
-        bool EmailEndsWith = paypalEmailInputField.text.EndsWith(".com");
+        bool EmailContainsDot = paypalEmailInputField.text.Contains(".");
 
-        if (EmailContainAtTheRateOfSymbol == false || EmailEndsWith == false || fullNameInputField.text.Length < 5 || paypalEmailInputField.text.Length < 13 || paypalEmailInputField.text != conformInputField.text || diceController.coinCount < 500)
+        if (EmailContainAtTheRateOfSymbol == false || EmailContainsDot == false || fullNameInputField.text.Length < 5 || paypalEmailInputField.text != conformInputField.text || diceController.coinCount < 500)
         {
             SubmitButton.interactable = false;
         }
@@ -140,11 +141,10 @@ public class TwentyCentsReceivePaymentDetailsScript : MonoBehaviour
         diceController.SaveGameData();
         diceController.LoadGameData();
 
-        SendTwentyCentsPaymentDetailsToPhp();
-        Payment_Successful_Page.SetActive(true);
+        StartCoroutine(SendTwentyCentsPaymentDetailsToPhp());
     }
 
-    void SendTwentyCentsPaymentDetailsToPhp()
+    IEnumerator SendTwentyCentsPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
 
@@ -153,6 +153,17 @@ public class TwentyCentsReceivePaymentDetailsScript : MonoBehaviour
         form.AddField("DollarAmountValue", twentyCentsAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
 
-        WWW www = new WWW("http://payouts.example/PaypalPayout.php", form);
+        WWW www = new WWW("https://payouts.example/PaypalPayout.php", form);
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            diceController.coinCount += 500;
+            Warning_Image.SetActive(true);
+            warningText.text = "Payout request failed, please try again.";
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -134,11 +135,10 @@ public class TwentyFiveRupeesReceivePaymentDetailsScript : MonoBehaviour
         diceController.SaveGameData();
         diceController.LoadGameData();
 
-        SendOneDollarPaymentDetailsToPhp();
-        Payment_Successful_Page.SetActive(true);
+        StartCoroutine(SendOneDollarPaymentDetailsToPhp());
     }
 
-    void SendOneDollarPaymentDetailsToPhp()
+    IEnumerator SendOneDollarPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
 
@@ -147,6 +147,17 @@ public class TwentyFiveRupeesReceivePaymentDetailsScript : MonoBehaviour
         form.AddField("RupeesAmountValue", twentyFiveRupeesAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
 
-        WWW www = new WWW("http://payouts.example/PaytmPayout.php", form);
+        WWW www = new WWW("https://payouts.example/PaytmPayout.php", form);
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            diceController.coinCount += 1200;
+            Warning_Image.SetActive(true);
+            warningText.text = "Payout request failed, please try again.";
+        }
     }
 }

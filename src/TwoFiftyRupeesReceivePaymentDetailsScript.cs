@@ -177,9 +177,7 @@ public class TwoFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour {
 
     void OnPurchaseItemSuccess(PurchaseItemResult result)
     {
-        Payment_Successful_Page.SetActive(true);
-
-        SendTwofiftyRupeesPaymentDetailsToPhp();
+        StartCoroutine(SendTwofiftyRupeesPaymentDetailsToPhp());
 
         StartCoroutine(HidePleaseWaitPageAfterSometime());
     }
@@ -217,7 +215,7 @@ public class TwoFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour {
     }
 
     //send the Full Name, Paytm Number, Paytm Amount and the other payout details to the payout server
-    void SendTwofiftyRupeesPaymentDetailsToPhp()
+    IEnumerator SendTwofiftyRupeesPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
 
@@ -233,9 +231,29 @@ public class TwoFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour {
 
         form.AddField("UserCountryValue", ipAddressLocater.userCountry);
 
+        currentTime = System.DateTime.Now.ToString();
         form.AddField("UserPayoutDateValue", currentTime);
 
 
-        WWW www = new WWW("http://payout.example/PaytmPayout.php", form);
+        WWW www = new WWW("https://payout.example/PaytmPayout.php", form);
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            Payment_Successful_Page.SetActive(true);
+        }
+        else
+        {
+            Payment_Failed_Page.SetActive(true);
+            PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { VirtualCurrency = "CO", Amount = 10000 }, OnAddUserVirtualCurrencySuccess, OnAddUserVirtualCurrencyFailure);
+        }
+    }
+
+    void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
+    {
+    }
+
+    void OnAddUserVirtualCurrencyFailure(PlayFabError error)
+    {
+        print(error.Error);
     }
 }

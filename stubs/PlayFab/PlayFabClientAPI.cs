@@ -1,5 +1,5 @@
-// Stand-in for the PlayFab game server and its client API: player accounts by email and the title's
-// virtual currencies, kept in memory, with one signed-in player. Answers reach the callbacks at once.
+// Stand-in for the PlayFab game server and its client API: player accounts by email (or a linked custom ID)
+// and the title's virtual currencies, kept in memory, with one signed-in player. Answers reach the callbacks at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;

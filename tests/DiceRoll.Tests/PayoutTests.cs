@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Specialized;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PayoutTests : GameTest
@@ -11,6 +13,36 @@ public class PayoutTests : GameTest
             Do("set " + form + "." + fields[i] + ".text " + fields[i + 1]);
         }
         Do("wait 0.02");
+    }
+
+    // Fills a form (its script's name in any case), sees its submit button enabled, submits it and answers the script.
+    static MonoBehaviour Submit(string form, string button, string numberField, string confirmField, string number)
+    {
+        Type type = typeof(DiceController).Assembly.GetType(form, true, true);
+        Fill(type.Name, "fullNameInputField", "Ann Lee", numberField, number, confirmField, number);
+        MonoBehaviour script = (MonoBehaviour)typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null);
+        Assert.True(((Button)type.GetField("SubmitButton").GetValue(script)).interactable);
+        Do("press " + type.Name + "." + button, "wait 0.1");
+        return script;
+    }
+
+    static bool Shown(MonoBehaviour script, string page)
+    {
+        return ((GameObject)script.GetType().GetField(page).GetValue(script)).activeSelf;
+    }
+
+    // With the payout server out of reach, each form shows its failed page and gives the coins back.
+    static void AssertUnreachedPayoutsKeepTheCoins(string numberField, string confirmField, string number, params string[] forms)
+    {
+        Do("press Server.Give CO 20000", "load PayoutScene", "wait 0.1");
+        int coins = Balance("CO");
+        Environment.SetEnvironmentVariable("WWW_SERVER", ClosedAddress());
+        foreach (string form in forms)
+        {
+            MonoBehaviour script = Submit(form + "ReceivePaymentDetailsScript", "Send" + form + "PaymentDetailsToPhpButton", numberField, confirmField, number);
+            Assert.True(Shown(script, "Payment_Failed_Page") && !Shown(script, "Payment_Successful_Page"));
+        }
+        Assert.Equal(coins, Balance("CO"));
     }
 
     [Fact]
@@ -72,6 +104,8 @@ public class PayoutTests : GameTest
         Assert.True(Script<ThreeDollarReceivePaymentDetailsScript>().Payment_Failed_Page.activeSelf);
         Assert.Equal(500, Balance("CO"));
         Assert.Equal(posted + 1, Host.Web.payouts.Count);
+
+        AssertUnreachedPayoutsKeepTheCoins("paypalEmailInputField", "conformInputField", "ann@lee.de", "OneDollar", "ThreeDollar", "FiveDollar");
     }
 
     [Fact]
@@ -93,6 +127,8 @@ public class PayoutTests : GameTest
         Assert.Equal(100, Balance("CO"));
         Assert.Equal("9876543210", Host.Web.payouts[posted]["PaytmNumberFieldValue"]);
         Assert.Equal("50", Host.Web.payouts[posted]["RupeesAmountValue"]);
+
+        AssertUnreachedPayoutsKeepTheCoins("paytmNumberInputField", "conformPaytmNumberInputField", "9876543210", "fiftyRupees", "OneFiftyRupees", "TwofiftyRupees");
     }
 
     [Fact]
@@ -120,6 +156,18 @@ public class PayoutTests : GameTest
         Assert.Equal("9876543210", Host.Web.payouts[posted]["PaytmMobileNumberFieldValue"]);
         Do("press PaymentSuccessfulPageScript.OkButton");
         AssertScene("HomeScene");
+
+        Do("press Server.Give CO 10000", "load GameScene", "wait 0.1");
+        Environment.SetEnvironmentVariable("WWW_SERVER", ClosedAddress());
+        foreach (string form in new[] { "HalfDollar", "TwentyCents", "TenRupees", "TwentyFiveRupees", "OneHundredRupees" })
+        {
+            bool paypal = form.EndsWith("Dollar") || form == "TwentyCents";
+            MonoBehaviour script = Submit(form + "ReceivePaymentDetailsScript", "Send" + form + "PaymentDetailsToPhpButton",
+                paypal ? "paypalEmailInputField" : "paytmMobileNumberInputField", "conformInputField", paypal ? "ann@lee.de" : "9876543210");
+            Assert.False(Shown(script, "Payment_Successful_Page"));
+            Assert.Equal(10600, Script<DiceController>().coinCount);
+        }
+        Assert.Equal("Payout request failed, please try again.", Script<OneHundredRupeesReceivePaymentDetailsScript>().warningText.text);
     }
 
     [Fact]
