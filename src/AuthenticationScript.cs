@@ -75,10 +75,10 @@ public class AuthenticationScript : MonoBehaviour
             CustomId = userLoginKey
         };
 
-        PlayFabClientAPI.LoginWithCustomID(request, OnStartLoginWithEmailAddressSuccess, OnStartLoginWithEmailAddressFailure);
+        PlayFabClientAPI.LoginWithCustomID(request, OnStartLoginWithCustomIDSuccess, OnStartLoginWithCustomIDFailure);
     }
 
-    void OnStartLoginWithEmailAddressSuccess(LoginResult result)
+    void OnStartLoginWithCustomIDSuccess(LoginResult result)
     {
         Debug.Log("Successfully login");
         StartCoroutine(OnStartLoginLoadingPageShowing());
@@ -90,7 +90,7 @@ public class AuthenticationScript : MonoBehaviour
         SceneManager.LoadScene("HomeScene");
     }
 
-    void OnStartLoginWithEmailAddressFailure(PlayFabError error)
+    void OnStartLoginWithCustomIDFailure(PlayFabError error)
     {
         Debug.LogWarning("Login Failed");
         Loading_Page.SetActive(false);
@@ -231,10 +231,10 @@ public class AuthenticationScript : MonoBehaviour
 
     public void RegisterEmailValidation()
     {
-        bool loginEmailContainAlready = RegisterEmailInputField.text.Contains("@");
-        bool loginEmailContainDot = RegisterEmailInputField.text.Contains(".");
+        bool registerEmailContainAlready = RegisterEmailInputField.text.Contains("@");
+        bool registerEmailContainDot = RegisterEmailInputField.text.Contains(".");
 
-        if (!loginEmailContainAlready || !loginEmailContainDot)
+        if (!registerEmailContainAlready || !registerEmailContainDot)
         {
             Register_Warning_Image.SetActive(true);
             registerWarningText.text = "Please enter valid 'Email Address'.";

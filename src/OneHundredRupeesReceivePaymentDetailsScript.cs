@@ -133,10 +133,10 @@ public class OneHundredRupeesReceivePaymentDetailsScript : MonoBehaviour
         diceController.coinCount = diceController.coinCount - 2200;
         diceController.SaveGameData();
         diceController.LoadGameData();
-        StartCoroutine(SendOneDollarPaymentDetailsToPhp());
+        StartCoroutine(SendOneHundredRupeesPaymentDetailsToPhp());
     }
 
-    IEnumerator SendOneDollarPaymentDetailsToPhp()
+    IEnumerator SendOneHundredRupeesPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
         form.AddField("FullNameFieldValue", fullNameInputField.text);

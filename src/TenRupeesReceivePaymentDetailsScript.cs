@@ -135,10 +135,10 @@ public class TenRupeesReceivePaymentDetailsScript : MonoBehaviour
         diceController.SaveGameData();
         diceController.LoadGameData();
 
-        StartCoroutine(SendOneDollarPaymentDetailsToPhp());
+        StartCoroutine(SendTenRupeesPaymentDetailsToPhp());
     }
 
-    IEnumerator SendOneDollarPaymentDetailsToPhp()
+    IEnumerator SendTenRupeesPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
 

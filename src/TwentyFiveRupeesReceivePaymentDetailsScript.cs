@@ -135,10 +135,10 @@ public class TwentyFiveRupeesReceivePaymentDetailsScript : MonoBehaviour
         diceController.SaveGameData();
         diceController.LoadGameData();
 
-        StartCoroutine(SendOneDollarPaymentDetailsToPhp());
+        StartCoroutine(SendTwentyFiveRupeesPaymentDetailsToPhp());
     }
 
-    IEnumerator SendOneDollarPaymentDetailsToPhp()
+    IEnumerator SendTwentyFiveRupeesPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
 
