@@ -144,15 +144,15 @@ public class AffiliateOffersScript : MonoBehaviour
 
 			Open_Affiliate_Offers_Page_Button.SetActive (false);
 
-			PlayFab.ClientModels.AddUserVirtualCurrencyRequest request4 = new PlayFab.ClientModels.AddUserVirtualCurrencyRequest ();
-			request4.VirtualCurrency = "CO";
-			request4.Amount = affiliateOfferCoinRewardValue;
-			PlayFab.PlayFabClientAPI.AddUserVirtualCurrency (request4, OnAddUserVirtualCurrencySuccess4, OnAddUserVirtualCurrencyFailure4);
+			PlayFab.ClientModels.AddUserVirtualCurrencyRequest requestVirtualCurrencyCO = new PlayFab.ClientModels.AddUserVirtualCurrencyRequest ();
+			requestVirtualCurrencyCO.VirtualCurrency = "CO";
+			requestVirtualCurrencyCO.Amount = affiliateOfferCoinRewardValue;
+			PlayFab.PlayFabClientAPI.AddUserVirtualCurrency (requestVirtualCurrencyCO, OnAddUserVirtualCurrencySuccess4, OnAddUserVirtualCurrencyFailure4);
 
-			PlayFab.ClientModels.AddUserVirtualCurrencyRequest request7 = new PlayFab.ClientModels.AddUserVirtualCurrencyRequest ();
-			request7.VirtualCurrency = "AO";
-			request7.Amount = 1;
-			PlayFab.PlayFabClientAPI.AddUserVirtualCurrency (request7, OnAddUserVirtualCurrencySuccess7, OnAddUserVirtualCurrencyFailure7);
+			PlayFab.ClientModels.AddUserVirtualCurrencyRequest requestVirtualCurrencyAO = new PlayFab.ClientModels.AddUserVirtualCurrencyRequest ();
+			requestVirtualCurrencyAO.VirtualCurrency = "AO";
+			requestVirtualCurrencyAO.Amount = 1;
+			PlayFab.PlayFabClientAPI.AddUserVirtualCurrency (requestVirtualCurrencyAO, OnAddUserVirtualCurrencySuccess7, OnAddUserVirtualCurrencyFailure7);
 		}
 	}
 

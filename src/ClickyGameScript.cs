@@ -234,7 +234,7 @@ public class ClickyGameScript : MonoBehaviour {
 			timeCountText.text = "" + timeLeft;
 			Clicky_Button.interactable = true;
 			Time_Count_Timer.SetActive (true);
-			DecremenOnetClickyPointsVirtualCurrency ();
+			DecrementOneClickyPointsVirtualCurrency ();
 			Start_Playing_Clicky_Game_Button.interactable = false;
 			Close_Clicky_Game_Page_Button.interactable = false;
 		} 
@@ -264,7 +264,7 @@ public class ClickyGameScript : MonoBehaviour {
 
 
 
-	void DecremenOnetClickyPointsVirtualCurrency()
+	void DecrementOneClickyPointsVirtualCurrency()
 	{
 		byte one = 1;
 		var request = new SubtractUserVirtualCurrencyRequest

@@ -255,7 +255,7 @@ public class DiceController : MonoBehaviour
         Instantiate(Cube, throwSpawn.position, throwSpawn.rotation);
         PlayButton_Enable_Disable.SetActive(false);
         StartCoroutine(NextThrowWait());
-        StartCoroutine(LoBottunPointUpdateWait());
+        StartCoroutine(LoButtonPointUpdateWait());
 
         bonusPageScript.IncrementBonusPageCount();
 
@@ -285,7 +285,7 @@ public class DiceController : MonoBehaviour
         PlayButton_Enable_Disable.SetActive(true);
     }
 
-    IEnumerator LoBottunPointUpdateWait()
+    IEnumerator LoButtonPointUpdateWait()
     {
 
 

@@ -384,7 +384,7 @@ public class HomeSceneScript : MonoBehaviour
 
     void RetrieveUserInfoFromPlayfabDatabase()
     {
-        var request0 = new GetPlayerCombinedInfoRequestParams
+        var infoParameters = new GetPlayerCombinedInfoRequestParams
         {
             GetCharacterInventories = false,
             GetCharacterList = false,
@@ -398,7 +398,7 @@ public class HomeSceneScript : MonoBehaviour
             GetUserVirtualCurrency = true
         };
 
-        var request1 = new PlayerProfileViewConstraints
+        var viewConstraints = new PlayerProfileViewConstraints
         {
             ShowLocations = true
         };
@@ -407,7 +407,7 @@ public class HomeSceneScript : MonoBehaviour
         var request = new GetPlayerCombinedInfoRequest
         {
             PlayFabId = getPlayfabId,
-            InfoRequestParameters = request0
+            InfoRequestParameters = infoParameters
         };
 
         PlayFabClientAPI.GetPlayerCombinedInfo(request, OnGetPlayerCombinedInfoRequestSuccess, OnGetPlayerCombinedInfoRequestFailure);
