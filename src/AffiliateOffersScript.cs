@@ -158,9 +158,7 @@ public class AffiliateOffersScript : MonoBehaviour
 
 	void OnAddUserVirtualCurrencySuccess4(PlayFab.ClientModels.ModifyUserVirtualCurrencyResult result)
 	{
-		int coins = result.Balance;
-		diceController.coinCountText.text = string.Empty + coins;
-		coins = 0;
+		diceController.coinCountText.text = string.Empty + result.Balance;
 
 		diceController.PlayCoinWinSound ();
 	}

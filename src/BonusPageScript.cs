@@ -170,21 +170,17 @@ public class BonusPageScript : MonoBehaviour
         yield return new WaitForSeconds(4f);
         Please_Wait_Page.SetActive(false);
         Bonus_Rewarded_Video_Ad_page.SetActive(false);
-        int fifty = 50;
         AddUserVirtualCurrencyRequest request = new AddUserVirtualCurrencyRequest()
         {
             VirtualCurrency = "CO",
-            Amount = fifty
+            Amount = 50
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess4, OnAddUserVirtualCurrencyFailure4);
-        fifty = 0;
     }
     void OnAddUserVirtualCurrencySuccess4(ModifyUserVirtualCurrencyResult result)
     {
-        int newScore = result.Balance;
-        diceController.coinCountText.text = "" + newScore;
-        newScore = 0;
+        diceController.coinCountText.text = "" + result.Balance;
         diceController.PlayCoinWinSound();
     }
 

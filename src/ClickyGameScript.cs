@@ -223,13 +223,7 @@ public class ClickyGameScript : MonoBehaviour {
 		userCoinValue  = result.VirtualCurrency["CO"];
 
 
-		byte one = 1;
-
-		int cp = result.VirtualCurrency["CP"];
-		
-		
-		
-		if(cp >= one) {
+		if(result.VirtualCurrency["CP"] >= 1) {
 			timeLeft = 3;
 			timeCountText.text = "" + timeLeft;
 			Clicky_Button.interactable = true;
@@ -244,8 +238,6 @@ public class ClickyGameScript : MonoBehaviour {
 			No_Clicky_Points_Page.SetActive (true);
 			Start_Playing_Clicky_Game_Button.interactable = true;
 		}
-		one = 0;
-		 cp = 0;
 	}
 	
 	void OnGetUserInventoryFailure(PlayFabError error) {
@@ -266,15 +258,13 @@ public class ClickyGameScript : MonoBehaviour {
 
 	void DecrementOneClickyPointsVirtualCurrency()
 	{
-		byte one = 1;
 		var request = new SubtractUserVirtualCurrencyRequest
 		{
 			VirtualCurrency = "CP",
-			Amount = one
+			Amount = 1
 
 		};
 		PlayFabClientAPI.SubtractUserVirtualCurrency (request, OnSubtractUserVirtualCurrencySuccess, OnSubtractUserVirtualCurrencyFailure);
-		one = 0;
 	}
 	
 
@@ -283,7 +273,6 @@ public class ClickyGameScript : MonoBehaviour {
 		int balance = result.Balance;
 		diceController.clickyPointCountText.text = "" + balance;
 		diceController.clickyPointsRemainingCountText.text = "" + balance;
-		balance = 0;
 	}
 	
 	void OnSubtractUserVirtualCurrencyFailure (PlayFabError error) 

@@ -479,11 +479,10 @@ public class DiceController : MonoBehaviour
     //increment coin by 1 function
     void IncrementOneCoinVirtualCurrency()
     {
-        int virtualCurrencyIncrementAmount = 1;
         var addPlayfabUserCoinVirtualCurrencyRequest = new AddUserVirtualCurrencyRequest
         {
             VirtualCurrency = "CO",
-            Amount = virtualCurrencyIncrementAmount
+            Amount = 1
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(
@@ -491,15 +490,11 @@ public class DiceController : MonoBehaviour
                     OnAddUserVirtualCurrencySuccess3,
                     OnAddUserVirtualCurrencyFailure3
              );
-
-        virtualCurrencyIncrementAmount = 0;
     }
 
     void OnAddUserVirtualCurrencySuccess3(ModifyUserVirtualCurrencyResult result)
     {
-       int coinCountHolder = result.Balance;
-        coinCountText.text = string.Empty + coinCountHolder;
-        coinCountHolder = 0;
+        coinCountText.text = string.Empty + result.Balance;
         bonusPageScript.ShowBonusRewardedVideoAdPage();
     }
 
@@ -511,20 +506,15 @@ public class DiceController : MonoBehaviour
     //stamina decrement functions
     void DecrementOneStaminaVirtualCurrency()
     {
-        int virtualCurrencyDecrementAmount = 1;
-
         PlayFab.ClientModels.SubtractUserVirtualCurrencyRequest playfabSubtractUserVirtualCurrencyRequest = new PlayFab.ClientModels.SubtractUserVirtualCurrencyRequest
         {
             VirtualCurrency = "ST",
-            Amount = virtualCurrencyDecrementAmount
+            Amount = 1
         };
 
         PlayFabClientAPI.SubtractUserVirtualCurrency(playfabSubtractUserVirtualCurrencyRequest,
                     OnSubtractUserVirtualCurrencySuccess,
                     OnSubtractUserVirtualCurrencyFailure);
-
-        virtualCurrencyDecrementAmount = 0;
-
     }
 
     void OnSubtractUserVirtualCurrencySuccess(PlayFab.ClientModels.ModifyUserVirtualCurrencyResult result)
@@ -540,9 +530,6 @@ public class DiceController : MonoBehaviour
             Play_Button_Hi.interactable = false;
             Play_Button_Lo.interactable = false;
         }
-
-        playfabSubtractUserVirtualCurrencyAmount = 0;
-
     }
 
     void OnSubtractUserVirtualCurrencyFailure(PlayFabError error)
@@ -823,12 +810,10 @@ public class DiceController : MonoBehaviour
     //increment TEN STAMINA VARIABLE function
     void IncrementTenStaminaVirtualCurrency()
     {
-        int virtualCurrencyIncrementAmount = 10;
-
         var addPlayfabUserVirtualCurrencyRequest = new AddUserVirtualCurrencyRequest
         {
             VirtualCurrency = "ST",
-            Amount = virtualCurrencyIncrementAmount
+            Amount = 10
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(
@@ -836,17 +821,11 @@ public class DiceController : MonoBehaviour
                     OnAddUserVirtualCurrencySuccess2,
                     OnAddUserVirtualCurrencyFailure2
              );
-
-        virtualCurrencyIncrementAmount = 0;
-
     }
 
     void OnAddUserVirtualCurrencySuccess2(ModifyUserVirtualCurrencyResult result)
     {
-        int staminaCountHolder = result.Balance;
-
-        staminaCountText.text = string.Empty + staminaCountHolder;
-        staminaCountHolder = 0;
+        staminaCountText.text = string.Empty + result.Balance;
         Guard_Play_Button.SetActive(false);
         Play_Button_Hi.interactable = true;
         Play_Button_Lo.interactable = true; 
@@ -860,12 +839,10 @@ public class DiceController : MonoBehaviour
     //increment ONE CLICKY POINT VARIABLE function
     void IncrementOneClickyPointsVirtualCurrency()
     {
-        int virtualCurrencyIncrementAmount = 1;
-
         var addPlayfabUserVirtualCurrencyRequest = new AddUserVirtualCurrencyRequest
         {
             VirtualCurrency = "CP",
-            Amount = virtualCurrencyIncrementAmount
+            Amount = 1
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(
@@ -873,9 +850,6 @@ public class DiceController : MonoBehaviour
                     OnAddUserVirtualCurrencySuccess,
                     OnAddUserVirtualCurrencyFailure
              );
-
-        virtualCurrencyIncrementAmount = 0;
-
     }
 
     void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
@@ -938,9 +912,6 @@ public class DiceController : MonoBehaviour
         }
 
         coins = 0;
-        virtualCurrencyStaminaValue = 0;
-        virtualCurrencyClickyPointsValue = 0;
-
     }
 
     void OnGetUserInventoryFailure(PlayFabError error)

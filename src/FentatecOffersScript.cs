@@ -482,8 +482,7 @@ public class FentatecOffersScript : MonoBehaviour {
     //Once we get "OnAddUserVirtualCurrencySuccess" it means coins has been added succesfully to customer account
     void OnAddUserVirtualCurrencySuccess5(ModifyUserVirtualCurrencyResult result)
     {
-        int currentCoinResult = result.Balance;
-        diceController.coinCountText.text = "" + currentCoinResult;
+        diceController.coinCountText.text = "" + result.Balance;
         diceController.PlayCoinWinSound();
     }
 

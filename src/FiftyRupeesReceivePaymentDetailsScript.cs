@@ -63,8 +63,7 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
         Warning_Text.SetActive(false);
         warningText.text = string.Empty;
 
-        System.DateTime theTime = System.DateTime.Now;
-        currentTime = theTime.ToString();
+        currentTime = System.DateTime.Now.ToString();
 
         print(currentTime);
     }
@@ -159,17 +158,14 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
 
         // 2000 coins is equals to 50 rupees
 
-        int amount = 2000;
-
         var RequestPurchaseItem = new PurchaseItemRequest
         {
             ItemId = ("1 USD"),
-            Price = amount,
+            Price = 2000,
             VirtualCurrency = ("CO")
         };
 
         PlayFabClientAPI.PurchaseItem(RequestPurchaseItem, OnPurchaseItemSuccess, OnPurchaseItemFailure);
-        amount = 0;
     }
 
     private void OnPurchaseItemSuccess(PurchaseItemResult result)

@@ -61,8 +61,7 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
         Warning_Text.SetActive(false);
         warningText.text = string.Empty;
 
-        var time = System.DateTime.Now;
-        currentTime = time.ToString();
+        currentTime = System.DateTime.Now.ToString();
         print(currentTime);
     }
 
@@ -136,11 +135,10 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
 
     private void CheckUserCoinsVirtualCurrencyForPayout()
     {
-        var level = 10000;
         var request = new PurchaseItemRequest
         {
             ItemId = "5 USD",
-            Price = level,
+            Price = 10000,
             VirtualCurrency = "CO"
         };
         PlayFabClientAPI.PurchaseItem(request, OnPurchaseItemSuccess, OnPurchaseItemFailure);

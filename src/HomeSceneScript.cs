@@ -212,16 +212,13 @@ public class HomeSceneScript : MonoBehaviour
     // PLAYFAB API'S
     void IncrementFiftyCoinVirtualCurrency()
     {
-        int getAmount = 50;
-
         AddUserVirtualCurrencyRequest request = new AddUserVirtualCurrencyRequest()
         {
             VirtualCurrency = "CO",
-            Amount = getAmount
+            Amount = 50
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess2, OnAddUserVirtualCurrencyFailure2);
-        getAmount = 0;
     }
 
     void OnAddUserVirtualCurrencySuccess2(ModifyUserVirtualCurrencyResult result)
@@ -236,16 +233,13 @@ public class HomeSceneScript : MonoBehaviour
 
     void IncrementHundredRatingPointsVirtualCurrency()
     {
-        int getAmount = 100;
-
         AddUserVirtualCurrencyRequest request = new AddUserVirtualCurrencyRequest()
         {
             VirtualCurrency = "RP",
-            Amount = getAmount
+            Amount = 100
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess3, OnAddUserVirtualCurrencyFailure3);
-        getAmount = 0;
     }
 
     void OnAddUserVirtualCurrencySuccess3(ModifyUserVirtualCurrencyResult result)
@@ -260,16 +254,13 @@ public class HomeSceneScript : MonoBehaviour
 
     void DecrementFourRatingsPointsVirtualCurrency()
     {
-        int getAmount = 4;
-
         SubtractUserVirtualCurrencyRequest request = new SubtractUserVirtualCurrencyRequest()
         {
             VirtualCurrency = "RP",
-            Amount = getAmount
+            Amount = 4
         };
 
         PlayFabClientAPI.SubtractUserVirtualCurrency(request, OnSubtractUserVirtualCurrencySuccess, OnSubtractUserVirtualCurrencyFailure);
-        getAmount = 0;
     }
 
 
@@ -288,25 +279,18 @@ public class HomeSceneScript : MonoBehaviour
     {
         yield return new WaitForSeconds(0f);
 
-        int plusOne = 1;
-
         AddUserVirtualCurrencyRequest request = new AddUserVirtualCurrencyRequest()
         {
             VirtualCurrency = "RP",
-            Amount = plusOne
+            Amount = 1
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess, OnAddUserVirtualCurrencyFailure);
-        plusOne = 0;
     }
 
     void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
     {
-        int getBalance;
-
-        getBalance = result.Balance;
-
-        if (getBalance == showRatingsPage)
+        if (result.Balance == showRatingsPage)
         {
             if (IncentivizeRating == false)
             {
@@ -317,8 +301,6 @@ public class HomeSceneScript : MonoBehaviour
                 Incentivize_Rate_This_App_Page.SetActive(true);
             }
         }
-
-        getBalance = 0;
     }
 
 
@@ -426,12 +408,6 @@ public class HomeSceneScript : MonoBehaviour
         coinsTextValue.text = string.Empty + getCoins;
         staminasTextValue.text = string.Empty + getStaminas;
         clickyPointsTextValue.text = string.Empty + getClickyPoints;
-
-        getName = null;
-        getCoins = 0;
-        getStaminas = 0;
-        getClickyPoints = 0;
-
     }
 
     void OnGetPlayerCombinedInfoRequestFailure(PlayFabError error)

@@ -61,8 +61,7 @@ public class OneDollarReceivePaymentDetailsScript : MonoBehaviour
         Warning_Text.SetActive(false);
         warningText.text = string.Empty;
 
-        var time = System.DateTime.Now;
-        currentTime = time.ToString();
+        currentTime = System.DateTime.Now.ToString();
         print(currentTime);
     }
 
@@ -136,11 +135,10 @@ public class OneDollarReceivePaymentDetailsScript : MonoBehaviour
 
     private void CheckUserCoinsVirtualCurrencyForPayout()
     {
-        var level = 2000;
         var request = new PurchaseItemRequest
         {
             ItemId = "1 USD",
-            Price = level,
+            Price = 2000,
             VirtualCurrency = "CO"
         };
         PlayFabClientAPI.PurchaseItem(request, OnPurchaseItemSuccess, OnPurchaseItemFailure);

@@ -61,8 +61,7 @@ public class OneFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
         Warning_Text.SetActive(false);
         warningText.text = string.Empty;
 
-        var time = System.DateTime.Now;
-        currentTime = time.ToString();
+        currentTime = System.DateTime.Now.ToString();
         print(currentTime);
     }
 
@@ -134,11 +133,10 @@ public class OneFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
 
     private void CheckUserCoinsVirtualCurrencyForPayout()
     {
-        var level = 6000;
         var request = new PurchaseItemRequest
         {
             ItemId = "3 USD",
-            Price = level,
+            Price = 6000,
             VirtualCurrency = "CO"
         };
         PlayFabClientAPI.PurchaseItem(request, OnPurchaseItemSuccess, OnPurchaseItemFailure);

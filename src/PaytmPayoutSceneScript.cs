@@ -98,9 +98,7 @@ public class PaytmPayoutSceneScript : MonoBehaviour
     {
         Debug.Log("Get Player Combined Info Request Success");
 
-        int CoinCount = result.InfoResultPayload.UserVirtualCurrency["CO"];
-        RemainingCoinsValueText.text = string.Empty + CoinCount;
-        CoinCount = 0;
+        RemainingCoinsValueText.text = string.Empty + result.InfoResultPayload.UserVirtualCurrency["CO"];
     }
 
     void OnGetPlayerCombinedInfoRequestFailure(PlayFabError error)

@@ -63,8 +63,7 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
         warningText.text = string.Empty;
 
         //Getting System Date And Time Of Device
-        System.DateTime currentDate = System.DateTime.Now;
-        currentTime = currentDate.ToString();
+        currentTime = System.DateTime.Now.ToString();
         print(currentTime);
     }
 
@@ -141,16 +140,13 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
 
     void CheckUserCoinsVirtualCurrencyForPayout()// Here We Are Actually Deducting Coins From User Account
     {
-        int VirtualCoinsToDeduct_For_1Dollar = 6000;
-
         var request = new PurchaseItemRequest()
         {
             ItemId = "3 USD",
-            Price = VirtualCoinsToDeduct_For_1Dollar,
+            Price = 6000,
             VirtualCurrency = "CO",            
         };
         PlayFabClientAPI.PurchaseItem(request, OnPurchaseItemSuccess, OnPurchaseItemFailure);
-        VirtualCoinsToDeduct_For_1Dollar = 0;
     }
 
     void OnPurchaseItemSuccess(PurchaseItemResult result)

@@ -71,8 +71,7 @@ public class TwoFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour {
         warningText.text = string.Empty;
 
 
-        System.DateTime currentDate = System.DateTime.Now;
-        currentTime = (currentDate).ToString();
+        currentTime = System.DateTime.Now.ToString();
 
         print(currentTime);
 	}
