@@ -156,8 +156,8 @@ public class AuthenticationScript : MonoBehaviour
     private void PlayfabLoginProcess()
     {
         Please_Wait_Page.SetActive(true);
-        loginEmail = LoginEmailInputField.text.ToLower().ToString();
-        loginPassword = LoginPasswordInputField.text.ToString();
+        loginEmail = LoginEmailInputField.text.ToLower();
+        loginPassword = LoginPasswordInputField.text;
 
         PlayFabSettings.TitleId = "YOUR_TITLE_ID";
         LoginWithEmailAddressRequest request = new LoginWithEmailAddressRequest()
@@ -175,8 +175,8 @@ public class AuthenticationScript : MonoBehaviour
         Debug.Log("Successfully login");
 
         string newId = result.PlayFabId;
-        loginEmail = LoginEmailInputField.text.ToLower().ToString();
-        loginPassword = LoginPasswordInputField.text.ToString();
+        loginEmail = LoginEmailInputField.text.ToLower();
+        loginPassword = LoginPasswordInputField.text;
 
         PlayerPrefs.SetString("SaveUserEmail", loginEmail);
         SaveLoginKey();
@@ -305,9 +305,9 @@ public class AuthenticationScript : MonoBehaviour
     private void PlayfabRegisterProcess()
     {
         Please_Wait_Page.SetActive(true);
-        RegisterName = RegisterNameInputField.text.ToString();
-        RegisterEmail = RegisterEmailInputField.text.ToLower().ToString();
-        RegisterPassword = RegisterPasswordInputField.text.ToString();
+        RegisterName = RegisterNameInputField.text;
+        RegisterEmail = RegisterEmailInputField.text.ToLower();
+        RegisterPassword = RegisterPasswordInputField.text;
 
         PlayFabSettings.TitleId = "YOUR_TITLE_ID";
         RegisterPlayFabUserRequest request = new RegisterPlayFabUserRequest()
@@ -327,8 +327,8 @@ public class AuthenticationScript : MonoBehaviour
         Debug.Log("Successfully Registered");
 
         string newId = result.PlayFabId;
-        RegisterEmail = RegisterEmailInputField.text.ToLower().ToString();
-        RegisterPassword = RegisterPasswordInputField.text.ToString();
+        RegisterEmail = RegisterEmailInputField.text.ToLower();
+        RegisterPassword = RegisterPasswordInputField.text;
 
         PlayerPrefs.SetString("SaveUserEmail", RegisterEmail);
         SaveLoginKey();

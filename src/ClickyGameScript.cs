@@ -143,7 +143,7 @@ public class ClickyGameScript : MonoBehaviour {
 		clickyButtonClicksCount++;
 		Click_Count_Text.text = "" + clickyButtonClicksCount;
 
-		if((byte)clickyButtonClicksCount == 1) {
+		if(clickyButtonClicksCount == 1) {
 			StartCoroutine ("LoseTime");
 		} 
 
@@ -168,7 +168,7 @@ public class ClickyGameScript : MonoBehaviour {
 		var request = new AddUserVirtualCurrencyRequest
 		{
 			VirtualCurrency = "CO",
-			Amount = (byte)clickyButtonClicksCount
+			Amount = clickyButtonClicksCount
 
 		};
 		PlayFabClientAPI.AddUserVirtualCurrency (request, OnAddUserVirtualCurrencySuccess2, OnAddUserVirtualCurrencyFailure2);

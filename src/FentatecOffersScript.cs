@@ -342,7 +342,7 @@ public class FentatecOffersScript : MonoBehaviour {
         {
             Failed_To_Complete_Fentatec_Bonus_Steps_Page.SetActive(true);
             App_Two_Button.interactable = true;
-            appTwoIsSuccessfullyInstalled = 0; ;
+            appTwoIsSuccessfullyInstalled = 0;
             PlayerPrefs.SetInt("AppTwoIsSuccessfullyInstalledKey", appTwoIsSuccessfullyInstalled);
         }
 
@@ -373,7 +373,7 @@ public class FentatecOffersScript : MonoBehaviour {
         {
             Failed_To_Complete_Fentatec_Bonus_Steps_Page.SetActive(true);
             App_Three_Button.interactable = true;
-            appThreeIsSuccessfullyInstalled = 0; ;
+            appThreeIsSuccessfullyInstalled = 0;
             PlayerPrefs.SetInt("AppThreeIsSuccessfullyInstalledKey", appThreeIsSuccessfullyInstalled);
         }
 
@@ -404,7 +404,7 @@ public class FentatecOffersScript : MonoBehaviour {
         {
             Failed_To_Complete_Fentatec_Bonus_Steps_Page.SetActive(true);
             App_Four_Button.interactable = true;
-            appFourIsSuccessfullyInstalled = 0; ;
+            appFourIsSuccessfullyInstalled = 0;
             PlayerPrefs.SetInt("AppFourIsSuccessfullyInstalledKey", appFourIsSuccessfullyInstalled);
         }
 

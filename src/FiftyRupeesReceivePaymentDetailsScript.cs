@@ -105,9 +105,6 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
     // Paytm Number Validation Method
     public void paytmNumberValidation()
     {
-        bool containsAtTheRateSymbol = paytmNumberInputField.text.Contains("@");
-        bool endswithDotCom = paytmNumberInputField.text.EndsWith(".com");
-
         // If paytmNumberInputField.text.Length is not equal to '10' then
         // Show warning message
         if (paytmNumberInputField.text.Length != 10)
@@ -160,9 +157,9 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
 
         var RequestPurchaseItem = new PurchaseItemRequest
         {
-            ItemId = ("1 USD"),
+            ItemId = "1 USD",
             Price = 2000,
-            VirtualCurrency = ("CO")
+            VirtualCurrency = "CO"
         };
 
         PlayFabClientAPI.PurchaseItem(RequestPurchaseItem, OnPurchaseItemSuccess, OnPurchaseItemFailure);
@@ -192,9 +189,6 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
 
     private void SubmitCondition()
     {
-        bool containsAtTheRateSymbol = paytmNumberInputField.text.Contains("@");
-        bool endswithDotCom = paytmNumberInputField.text.EndsWith(".com");
-
         if (fullNameInputField.text.Length < 5 || paytmNumberInputField.text.Length != 10 || (paytmNumberInputField.text != conformPaytmNumberInputField.text))
         {
             SubmitButton.interactable = false;
@@ -216,7 +210,7 @@ public class FiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
     {
         WWWForm form = new WWWForm();
 
-        form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
+        form.AddField("FullNameFieldValue", fullNameInputField.text);
         form.AddField("PaytmNumberFieldValue", paytmNumberInputField.text.ToLower());
         form.AddField("RupeesAmountValue", fiftyRupeesAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());

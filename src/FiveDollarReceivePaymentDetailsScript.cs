@@ -187,7 +187,7 @@ public class FiveDollarReceivePaymentDetailsScript : MonoBehaviour
     IEnumerator SendFiveDollarPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
-        form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
+        form.AddField("FullNameFieldValue", fullNameInputField.text);
         form.AddField("PaypalEmailFieldValue", paypalEmailInputField.text.ToLower());
         form.AddField("DollarAmountValue", fiveDollarAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());

@@ -183,7 +183,7 @@ public class OneFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour
     IEnumerator SendOneFiftyRupeesPaymentDetailsToPhp()
     {
         WWWForm form = new WWWForm();
-        form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
+        form.AddField("FullNameFieldValue", fullNameInputField.text);
         form.AddField("PaytmNumberFieldValue", paytmNumberInputField.text.ToLower());
         form.AddField("RupeesAmountValue", oneFiftyRupeesAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());

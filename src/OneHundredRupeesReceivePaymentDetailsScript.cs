@@ -140,7 +140,7 @@ public class OneHundredRupeesReceivePaymentDetailsScript : MonoBehaviour
     {
         WWWForm form = new WWWForm();
         form.AddField("FullNameFieldValue", fullNameInputField.text);
-        form.AddField("PaytmMobileNumberFieldValue", paytmMobileNumberInputField.text.ToString());
+        form.AddField("PaytmMobileNumberFieldValue", paytmMobileNumberInputField.text);
         form.AddField("RupeesAmountValue", oneHundredRupeesAmount);
         var w = new WWW("https://dice-payout-alt.example/PaytmPayout.php", form);
         yield return w;

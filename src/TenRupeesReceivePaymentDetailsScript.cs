@@ -143,7 +143,7 @@ public class TenRupeesReceivePaymentDetailsScript : MonoBehaviour
         WWWForm form = new WWWForm();
 
         form.AddField("FullNameFieldValue", fullNameInputField.text);
-        form.AddField("PaytmMobileNumberFieldValue", paytmMobileNumberInputField.text.ToString());
+        form.AddField("PaytmMobileNumberFieldValue", paytmMobileNumberInputField.text);
         form.AddField("RupeesAmountValue", tenRupeesAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());
 

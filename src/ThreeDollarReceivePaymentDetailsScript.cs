@@ -193,7 +193,7 @@ public class ThreeDollarReceivePaymentDetailsScript : MonoBehaviour
     {
         WWWForm form = new WWWForm();
 
-        form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
+        form.AddField("FullNameFieldValue", fullNameInputField.text);
         form.AddField("PaypalEmailFieldValue", paypalEmailInputField.text.ToLower());
         form.AddField("DollarAmountValue", threeDollarAmount);
         form.AddField("LocationCoordinateValue", userLocationScript.latitude.ToString() + " , " + userLocationScript.longitude.ToString());

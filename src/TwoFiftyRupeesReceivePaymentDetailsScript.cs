@@ -218,7 +218,7 @@ public class TwoFiftyRupeesReceivePaymentDetailsScript : MonoBehaviour {
     {
         WWWForm form = new WWWForm();
 
-        form.AddField("FullNameFieldValue", fullNameInputField.text.ToString());
+        form.AddField("FullNameFieldValue", fullNameInputField.text);
         
         form.AddField("PaytmNumberFieldValue", paytmNumberInputField.text.ToLower());
 
